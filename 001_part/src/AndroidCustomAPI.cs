@@ -8,6 +8,10 @@ public class AndroidCustomAPI : MonoBehaviour
 {
     private void Awake()
     {
+        if (instance == null)
+        {
+            instance = this;
+        }
         gameObject.name = this.GetType().ToString();
         DontDestroyOnLoad(this);
     }

@@ -28,6 +28,9 @@ public class GameManager : MonoBehaviour
 
         Application.targetFrameRate = 60;
 
+        // The object the Android layer sends its messages to by name.
+        Module.InitAndroidCustomAPI();
+
         // 100 is a marker meaning no quality has been stored yet, so this branch runs only on the
         // first launch.
         if (PlayerPrefs.GetInt("QualityControl", 100) == 100)

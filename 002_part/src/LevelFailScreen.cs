@@ -65,4 +65,16 @@ public class LevelFailScreen : MonoBehaviour
 
 		ShowInterstitial ();
 	}
+
+	/// <summary>
+	/// Plays the stored level again; the menu stays hidden, so play starts once the tower is out.
+	/// </summary>
+	public void ReplayBtn()
+	{
+		EnableObj (false);
+		StackManager.instance.ClearStack();
+		GameManager.instance.InitiateGame ();
+
+		ShowInterstitial ();
+	}
 }

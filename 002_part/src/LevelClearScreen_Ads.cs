@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public partial class LevelClearScreen
+{
+	public void ShowInterstitial()
+	{
+		VoodooSauce.ShowInterstitial (MyInterstitialCompleteCallback);
+	}
+}

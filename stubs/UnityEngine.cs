@@ -1,0 +1,2111 @@
+// Stand-in for the Unity engine (UnityEngine, UnityEngine.SceneManagement): objects, game objects,
+// components and transforms, the frame loop driven by the host (Engine), message methods, Invoke,
+// coroutines, deferred Destroy, Instantiate with serialized-field cloning, sphere trigger physics, and
+// the data-only components the scripts touch (meshes, renderers, lights, audio, colliders, cameras).
+// Nothing is drawn or heard; audio prints what it plays.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int nextId;
+        internal readonly int id = ++nextId;
+        internal bool destroyed;
+        internal bool dying;
+        string objName = "";
+
+        public virtual string name
+        {
+            get { return objName; }
+            set { objName = value; }
+        }
+
+        public static implicit operator bool(Object o)
+        {
+            return !(o is null) && !o.destroyed;
+        }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = a is null, bNull = b is null;
+            if (aNull && bNull)
+            {
+                return true;
+            }
+            if (bNull)
+            {
+                return a.destroyed;
+            }
+            if (aNull)
+            {
+                return b.destroyed;
+            }
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b)
+        {
+            return !(a == b);
+        }
+
+        public override bool Equals(object other)
+        {
+            return (other is null || other is Object) && this == (Object)other;
+        }
+
+        public override int GetHashCode()
+        {
+            return id;
+        }
+
+        public override string ToString()
+        {
+            return name + " (" + GetType().FullName + ")";
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Instantiate((Object)original);
+        }
+
+        public static Object Instantiate(Object original)
+        {
+            if (!original)
+            {
+                throw new ArgumentException("The Object you want to instantiate is null.");
+            }
+            return Engine.Clone(original);
+        }
+
+        // Destroyed at the end of the current frame (or of the next Step when called between frames).
+        public static void Destroy(Object obj)
+        {
+            Engine.QueueDestroy(obj, 0f);
+        }
+
+        public static void Destroy(Object obj, float t)
+        {
+            Engine.QueueDestroy(obj, t);
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject;
+            if (target is Component c)
+            {
+                go = c.go;
+            }
+            if (!(go is null))
+            {
+                go.Root().keepOnLoad = true;
+            }
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> found = new List<T>();
+            foreach (GameObject go in Engine.objects)
+            {
+                if (go.destroyed || go.isPrefab || !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                foreach (Component c in go.components)
+                {
+                    if (!c.destroyed && c is T t)
+                    {
+                        found.Add(t);
+                    }
+                }
+            }
+            return found.ToArray();
+        }
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal readonly Transform tr;
+        internal bool activeFlag = true;
+        internal bool isPrefab;
+        internal bool keepOnLoad;
+
+        public string tag = "Untagged";
+        public int layer;
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            tr = new Transform();
+            Engine.objects.Add(this);
+            Engine.Attach(this, tr);
+        }
+
+        public Transform transform
+        {
+            get { return tr; }
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public bool activeSelf
+        {
+            get { return activeFlag; }
+        }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                for (Transform t = tr; !(t is null); t = t.parentT)
+                {
+                    if (!t.go.activeFlag)
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (activeFlag == value)
+            {
+                return;
+            }
+            bool was = activeInHierarchy;
+            activeFlag = value;
+            Engine.ActiveChanged(this, was);
+        }
+
+        internal GameObject Root()
+        {
+            Transform t = tr;
+            while (!(t.parentT is null))
+            {
+                t = t.parentT;
+            }
+            return t.go;
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            if (componentType == typeof(Transform))
+            {
+                return tr;
+            }
+            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
+                {
+                    if (t != null && GetComponent(t) is null)
+                    {
+                        AddComponent(t);
+                    }
+                }
+            }
+            Component c = (Component)Activator.CreateInstance(componentType, true);
+            Engine.Attach(this, c);
+            if (c is MonoBehaviour mb && !Engine.Loading && !isPrefab && activeInHierarchy)
+            {
+                Engine.Activate(mb);
+            }
+            return c;
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (Component c in components)
+            {
+                if (!c.destroyed && c is T t)
+                {
+                    return t;
+                }
+            }
+            return default(T);
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in components)
+            {
+                if (!c.destroyed && type.IsInstanceOfType(c))
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in components)
+            {
+                if (!c.destroyed && c is T t)
+                {
+                    found.Add(t);
+                }
+            }
+            return found.ToArray();
+        }
+
+        // Depth first from this object, active objects only.
+        public T GetComponentInChildren<T>()
+        {
+            if (!activeInHierarchy)
+            {
+                return default(T);
+            }
+            T own = GetComponent<T>();
+            if (own != null)
+            {
+                return own;
+            }
+            foreach (Transform child in tr.children)
+            {
+                if (!child.destroyed && child.go.activeFlag)
+                {
+                    T found = child.go.GetComponentInChildren<T>();
+                    if (found != null)
+                    {
+                        return found;
+                    }
+                }
+            }
+            return default(T);
+        }
+
+        public void SendMessage(string methodName)
+        {
+            Engine.Send(this, methodName, false, null);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            Engine.Send(this, methodName, true, value);
+        }
+
+        // By name, or by path "A/B/C" from a root; active, non-prefab objects only.
+        public static GameObject Find(string name)
+        {
+            if (name.Contains("/"))
+            {
+                string[] parts = name.Trim('/').Split('/');
+                foreach (GameObject go in Engine.objects)
+                {
+                    if (go.destroyed || go.isPrefab || !(go.tr.parentT is null) || !go.activeFlag || go.name != parts[0])
+                    {
+                        continue;
+                    }
+                    Transform t = parts.Length == 1 ? go.tr : go.tr.Find(string.Join("/", parts, 1, parts.Length - 1));
+                    if (!(t is null) && t.go.activeInHierarchy)
+                    {
+                        return t.go;
+                    }
+                }
+                return null;
+            }
+            foreach (GameObject go in Engine.objects)
+            {
+                if (!go.destroyed && !go.isPrefab && go.name == name && go.activeInHierarchy)
+                {
+                    return go;
+                }
+            }
+            return null;
+        }
+    }
+
+    public class Component : Object
+    {
+        internal GameObject go;
+
+        public GameObject gameObject
+        {
+            get { return go; }
+        }
+
+        public Transform transform
+        {
+            get { return go.tr; }
+        }
+
+        public string tag
+        {
+            get { return go.tag; }
+            set { go.tag = value; }
+        }
+
+        public override string name
+        {
+            get { return go.name; }
+            set { go.name = value; }
+        }
+
+        public T GetComponent<T>()
+        {
+            return go.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return go.GetComponent(type);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return go.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return go.GetComponentInChildren<T>();
+        }
+
+        public void SendMessage(string methodName)
+        {
+            Engine.Send(go, methodName, false, null);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            Engine.Send(go, methodName, true, value);
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        [SerializeField] internal bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { Engine.SetEnabled(this, value); }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken;
+        internal bool started;
+        internal bool onEnabled;
+        internal int seq;
+        internal Engine.Messages msgs;
+        internal Action updateCall;
+
+        public void Invoke(string methodName, float time)
+        {
+            Engine.AddInvoke(this, methodName, time);
+        }
+
+        public bool IsInvoking(string methodName)
+        {
+            foreach (Engine.InvokeRec r in Engine.invokes)
+            {
+                if (!r.dead && ReferenceEquals(r.owner, this) && r.name == methodName)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public void CancelInvoke()
+        {
+            foreach (Engine.InvokeRec r in Engine.invokes)
+            {
+                if (ReferenceEquals(r.owner, this))
+                {
+                    r.dead = true;
+                }
+            }
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            foreach (Engine.InvokeRec r in Engine.invokes)
+            {
+                if (ReferenceEquals(r.owner, this) && r.name == methodName)
+                {
+                    r.dead = true;
+                }
+            }
+        }
+
+        // Runs to the first yield at once; then yield null resumes next frame, WaitForSeconds after
+        // that much time, a Coroutine when it has finished, an IEnumerator runs nested.
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (!go.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            Coroutine co = new Coroutine(this, routine);
+            Engine.coroutines.Add(co);
+            Engine.Advance(co);
+            return co;
+        }
+
+        public void StopAllCoroutines()
+        {
+            Engine.StopCoroutines(this);
+        }
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject
+        {
+            return (T)Activator.CreateInstance(typeof(T), true);
+        }
+    }
+
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            this.seconds = seconds;
+        }
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour owner;
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal double wakeAt;
+        internal int frame;
+        internal Coroutine waitFor;
+        internal bool done;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            this.owner = owner;
+            stack.Push(routine);
+        }
+    }
+
+    public struct Touch
+    {
+        public int fingerId;
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0;
+        public Type m_Type1;
+
+        public RequireComponent(Type requiredComponent)
+        {
+            m_Type0 = requiredComponent;
+        }
+
+        public RequireComponent(Type requiredComponent, Type requiredComponent2)
+        {
+            m_Type0 = requiredComponent;
+            m_Type1 = requiredComponent2;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+    public sealed class CreateAssetMenuAttribute : Attribute
+    {
+        public string fileName { get; set; }
+        public string menuName { get; set; }
+        public int order { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
+    }
+
+    public static class Time
+    {
+        public static int frameCount
+        {
+            get { return Engine.frame; }
+        }
+
+        public static float time
+        {
+            get { return (float)Engine.now; }
+        }
+
+        public static float deltaTime
+        {
+            get { return 1f / 60f; }
+        }
+
+        public static float realtimeSinceStartup
+        {
+            get { return (float)Engine.now; }
+        }
+    }
+
+    public static class Input
+    {
+        public static bool pointerHeld;
+
+        public static Vector3 mousePosition { get; set; }
+
+        public static int touchCount
+        {
+            get { return 0; }
+        }
+
+        public static Touch[] touches
+        {
+            get { return new Touch[0]; }
+        }
+
+        public static bool GetMouseButton(int button)
+        {
+            return button == 0 && pointerHeld;
+        }
+    }
+
+    public static class Screen
+    {
+        public static int width = 1080, height = 2340;
+    }
+
+    public class Transform : Component
+    {
+        internal Transform parentT;
+        internal readonly List<Transform> children = new List<Transform>();
+        internal Vector3 localPos;
+        internal Quaternion localRot = Quaternion.identity;
+        internal Vector3 localScl = Vector3.one;
+        // Euler angles last set, kept while the rotation they produced is unchanged.
+        internal bool hasLocalHint, hasWorldHint;
+        internal Vector3 localHint, worldHint;
+        internal Quaternion localHintRot, worldHintRot;
+
+        internal Transform()
+        {
+        }
+
+        public Transform parent
+        {
+            get { return parentT; }
+            set { SetParent(value, true); }
+        }
+
+        public void SetParent(Transform p)
+        {
+            SetParent(p, true);
+        }
+
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (ReferenceEquals(p, parentT))
+            {
+                return;
+            }
+            Vector3 pos = position, scale = lossyScale;
+            Quaternion rot = rotation;
+            bool was = go.activeInHierarchy;
+            if (!(parentT is null))
+            {
+                parentT.children.Remove(this);
+            }
+            parentT = p;
+            if (!(p is null))
+            {
+                p.children.Add(this);
+            }
+            if (worldPositionStays)
+            {
+                position = pos;
+                rotation = rot;
+                localScl = p is null ? scale : Divide(scale, p.lossyScale);
+            }
+            Engine.ActiveChanged(go, was);
+        }
+
+        public int childCount
+        {
+            get { return children.Count; }
+        }
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
+        }
+
+        // A direct child by name, or a path "a/b" down from here.
+        public Transform Find(string n)
+        {
+            Transform t = this;
+            foreach (string part in n.Split('/'))
+            {
+                Transform next = null;
+                foreach (Transform c in t.children)
+                {
+                    if (!c.destroyed && c.go.name == part)
+                    {
+                        next = c;
+                        break;
+                    }
+                }
+                if (next is null)
+                {
+                    return null;
+                }
+                t = next;
+            }
+            return t;
+        }
+
+        public Vector3 localPosition
+        {
+            get { return localPos; }
+            set { localPos = value; }
+        }
+
+        public Quaternion localRotation
+        {
+            get { return localRot; }
+            set { localRot = value; }
+        }
+
+        public Vector3 localScale
+        {
+            get { return localScl; }
+            set { localScl = value; }
+        }
+
+        public Vector3 position
+        {
+            get { return parentT is null ? localPos : parentT.TransformPoint(localPos); }
+            set { localPos = parentT is null ? value : parentT.InverseTransformPoint(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return parentT is null ? localRot : parentT.rotation * localRot; }
+            set { localRot = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+        }
+
+        public Vector3 lossyScale
+        {
+            get { return parentT is null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); }
+        }
+
+        public Vector3 localEulerAngles
+        {
+            get { return hasLocalHint && Same(localHintRot, localRot) ? localHint : localRot.eulerAngles; }
+            set
+            {
+                localRot = Quaternion.Euler(value);
+                hasLocalHint = true;
+                localHint = value;
+                localHintRot = localRot;
+            }
+        }
+
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                if (parentT is null)
+                {
+                    return localEulerAngles;
+                }
+                Quaternion r = rotation;
+                return hasWorldHint && Same(worldHintRot, r) ? worldHint : r.eulerAngles;
+            }
+            set
+            {
+                if (parentT is null)
+                {
+                    localEulerAngles = value;
+                    return;
+                }
+                rotation = Quaternion.Euler(value);
+                hasWorldHint = true;
+                worldHint = value;
+                worldHintRot = rotation;
+            }
+        }
+
+        public Vector3 forward
+        {
+            get { return rotation * Vector3.forward; }
+            set { rotation = Quaternion.LookRotation(value, Vector3.up); }
+        }
+
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+        }
+
+        public Vector3 up
+        {
+            get { return rotation * Vector3.up; }
+        }
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 local = localPos + localRot * Vector3.Scale(localScl, p);
+            return parentT is null ? local : parentT.TransformPoint(local);
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 local = parentT is null ? p : parentT.InverseTransformPoint(p);
+            return Divide(Quaternion.Inverse(localRot) * (local - localPos), localScl);
+        }
+
+        static Vector3 Divide(Vector3 a, Vector3 b)
+        {
+            return new Vector3(b.x == 0f ? 0f : a.x / b.x, b.y == 0f ? 0f : a.y / b.y, b.z == 0f ? 0f : a.z / b.z);
+        }
+
+        static bool Same(Quaternion a, Quaternion b)
+        {
+            return a.x == b.x && a.y == b.y && a.z == b.z && a.w == b.w;
+        }
+
+        internal void CopyLocal(Transform src)
+        {
+            localPos = src.localPos;
+            localRot = src.localRot;
+            localScl = src.localScl;
+            hasLocalHint = src.hasLocalHint;
+            localHint = src.localHint;
+            localHintRot = src.localHintRot;
+        }
+    }
+
+    public class Camera : Behaviour
+    {
+        public float fieldOfView = 60f;
+        public bool allowHDR = true;
+        public bool allowMSAA = true;
+        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+
+        // The first live enabled camera tagged MainCamera, else the first live camera.
+        public static Camera main
+        {
+            get
+            {
+                Camera first = null;
+                foreach (Camera c in Engine.cameras)
+                {
+                    if (c.destroyed || c.go.isPrefab)
+                    {
+                        continue;
+                    }
+                    if (c.m_Enabled && c.go.tag == "MainCamera")
+                    {
+                        return c;
+                    }
+                    if (first is null)
+                    {
+                        first = c;
+                    }
+                }
+                return first;
+            }
+        }
+    }
+
+    public class Mesh : Object
+    {
+        public Vector3[] vertices = new Vector3[0];
+        public Vector3[] normals = new Vector3[0];
+        public Vector2[] uv = new Vector2[0];
+        public int[] triangles = new int[0];
+
+        public void Clear()
+        {
+            vertices = new Vector3[0];
+            normals = new Vector3[0];
+            uv = new Vector2[0];
+            triangles = new int[0];
+        }
+
+        public void RecalculateBounds()
+        {
+        }
+    }
+
+    public class Material : Object
+    {
+        public Color color = Color.white;
+
+        public Material()
+        {
+        }
+
+        public Material(Material source)
+        {
+            color = source.color;
+            name = source.name;
+        }
+    }
+
+    public class MeshFilter : Component
+    {
+        [SerializeField] Mesh m_Mesh;
+
+        public Mesh mesh
+        {
+            get { return m_Mesh; }
+            set { m_Mesh = value; }
+        }
+
+        public Mesh sharedMesh
+        {
+            get { return m_Mesh; }
+            set { m_Mesh = value; }
+        }
+    }
+
+    public class Renderer : Component
+    {
+        [SerializeField] Material m_Material;
+        [SerializeField] bool m_Enabled = true;
+
+        public Material material
+        {
+            get { return m_Material; }
+            set { m_Material = value; }
+        }
+
+        public Material sharedMaterial
+        {
+            get { return m_Material; }
+            set { m_Material = value; }
+        }
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; }
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class TrailRenderer : Renderer
+    {
+        public void Clear()
+        {
+        }
+    }
+
+    public class Light : Behaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = true;
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+        }
+
+        public void Clear()
+        {
+        }
+    }
+
+    public class AudioClip : Object
+    {
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+
+        public void PlayOneShot(AudioClip clip)
+        {
+            PlayOneShot(clip, 1f);
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            Console.Out.WriteLine("AudioSource PlayOneShot " + ClipName(clip) + " volume " + Num(volume * volumeScale) + " pitch " + Num(pitch));
+        }
+
+        public void Play()
+        {
+            Console.Out.WriteLine("AudioSource Play " + ClipName(clip) + " volume " + Num(volume) + " pitch " + Num(pitch));
+        }
+
+        public void Stop()
+        {
+            Console.Out.WriteLine("AudioSource Stop " + ClipName(clip));
+        }
+
+        public void Pause()
+        {
+            Console.Out.WriteLine("AudioSource Pause " + ClipName(clip));
+        }
+
+        static string ClipName(AudioClip c)
+        {
+            return c ? c.name : "none";
+        }
+
+        static string Num(float v)
+        {
+            return Math.Round(v, 3).ToString(CultureInfo.InvariantCulture);
+        }
+    }
+
+    public class Collider : Component
+    {
+        [SerializeField] bool m_Enabled = true;
+        public bool isTrigger;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; }
+        }
+    }
+
+    public class SphereCollider : Collider
+    {
+        public float radius = 0.5f;
+        public Vector3 center;
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 size = Vector3.one;
+        public Vector3 center;
+    }
+
+    public class Rigidbody : Component
+    {
+        public bool isKinematic;
+        public bool useGravity = true;
+    }
+
+    // The host's side: scene loading, prefabs and the frame loop; plus the engine's bookkeeping.
+    public static class Engine
+    {
+        const double Eps = 1e-6;
+
+        internal static readonly List<GameObject> objects = new List<GameObject>();
+        internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+        internal static readonly List<Collider> colliders = new List<Collider>();
+        internal static readonly List<Camera> cameras = new List<Camera>();
+        internal static List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
+        internal static readonly List<InvokeRec> invokes = new List<InvokeRec>();
+        internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        static readonly List<DestroyRec> destroyQueue = new List<DestroyRec>();
+        static int behaviourSeq;
+        static bool anyDestroyed;
+        internal static int frame;
+        internal static double now;
+
+        public static bool Loading { get; private set; }
+
+        // Unloads the scene (all but DontDestroyOnLoad objects), builds the new one, then wakes it.
+        public static void LoadScene(Action build)
+        {
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (!go.destroyed && go.tr.parentT is null && !go.keepOnLoad)
+                {
+                    DestroyGameObject(go);
+                }
+            }
+            Compact();
+            Loading = true;
+            try
+            {
+                build();
+            }
+            finally
+            {
+                Loading = false;
+            }
+            int n = behaviours.Count;
+            for (int i = 0; i < n; i++)
+            {
+                MonoBehaviour b = behaviours[i];
+                if (!b.destroyed && !b.awoken && !b.go.isPrefab && b.go.activeInHierarchy)
+                {
+                    Activate(b);
+                }
+            }
+        }
+
+        public static void MakePrefab(GameObject go)
+        {
+            go.isPrefab = true;
+            foreach (Transform child in go.tr.children)
+            {
+                MakePrefab(child.go);
+            }
+        }
+
+        public static void Run(float seconds)
+        {
+            int frames = Mathf.RoundToInt(seconds * 60);
+            for (int i = 0; i < frames; i++)
+            {
+                Step();
+            }
+        }
+
+        public static void Step()
+        {
+            frame++;
+            now = frame / 60.0;
+            StartPhase();
+            UpdatePhase();
+            InvokePhase();
+            CoroutinePhase();
+            PhysicsPhase();
+            DestroyPhase();
+            Compact();
+        }
+
+        // ---- registration and wake-up ----
+
+        internal static void Attach(GameObject go, Component c)
+        {
+            c.go = go;
+            go.components.Add(c);
+            if (c is MonoBehaviour mb)
+            {
+                mb.seq = ++behaviourSeq;
+                mb.msgs = MessagesOf(mb.GetType());
+                behaviours.Add(mb);
+            }
+            else if (c is Collider col)
+            {
+                colliders.Add(col);
+            }
+            else if (c is Camera cam)
+            {
+                cameras.Add(cam);
+            }
+        }
+
+        // Awake (once), then OnEnable if enabled and active.
+        internal static void Activate(MonoBehaviour b)
+        {
+            if (b.destroyed)
+            {
+                return;
+            }
+            if (!b.awoken)
+            {
+                b.awoken = true;
+                pendingStart.Add(b);
+                Call(b, b.msgs.Awake, null);
+            }
+            if (!b.destroyed && b.m_Enabled && !b.onEnabled && b.go.activeInHierarchy)
+            {
+                b.onEnabled = true;
+                Call(b, b.msgs.OnEnable, null);
+            }
+        }
+
+        internal static void SetEnabled(Behaviour b, bool value)
+        {
+            if (b.m_Enabled == value)
+            {
+                return;
+            }
+            b.m_Enabled = value;
+            if (!(b is MonoBehaviour mb) || !mb.awoken || mb.destroyed)
+            {
+                return;
+            }
+            if (value && !mb.onEnabled && mb.go.activeInHierarchy)
+            {
+                mb.onEnabled = true;
+                Call(mb, mb.msgs.OnEnable, null);
+            }
+            else if (!value && mb.onEnabled)
+            {
+                mb.onEnabled = false;
+                Call(mb, mb.msgs.OnDisable, null);
+            }
+        }
+
+        // After SetActive or a parent change: wakes or enables what became active, disables what
+        // became inactive (and stops its coroutines).
+        internal static void ActiveChanged(GameObject go, bool was)
+        {
+            if (go.isPrefab || go.destroyed)
+            {
+                return;
+            }
+            bool nowActive = go.activeInHierarchy;
+            if (was == nowActive)
+            {
+                return;
+            }
+            List<GameObject> list = new List<GameObject>();
+            CollectActive(go, list);
+            foreach (GameObject g in list)
+            {
+                foreach (Component c in g.components.ToArray())
+                {
+                    if (!(c is MonoBehaviour mb) || mb.destroyed)
+                    {
+                        continue;
+                    }
+                    if (nowActive)
+                    {
+                        if (!g.activeInHierarchy)
+                        {
+                            break;
+                        }
+                        if (!mb.awoken)
+                        {
+                            if (!Loading)
+                            {
+                                Activate(mb);
+                            }
+                        }
+                        else if (mb.m_Enabled && !mb.onEnabled)
+                        {
+                            mb.onEnabled = true;
+                            Call(mb, mb.msgs.OnEnable, null);
+                        }
+                    }
+                    else
+                    {
+                        StopCoroutines(mb);
+                        if (mb.onEnabled)
+                        {
+                            mb.onEnabled = false;
+                            Call(mb, mb.msgs.OnDisable, null);
+                        }
+                    }
+                }
+            }
+        }
+
+        // The object and its descendants whose own flags are set (those that change with it).
+        static void CollectActive(GameObject go, List<GameObject> list)
+        {
+            list.Add(go);
+            foreach (Transform child in go.tr.children)
+            {
+                if (child.go.activeFlag && !child.destroyed)
+                {
+                    CollectActive(child.go, list);
+                }
+            }
+        }
+
+        static void CollectAll(GameObject go, List<GameObject> list)
+        {
+            list.Add(go);
+            foreach (Transform child in go.tr.children)
+            {
+                CollectAll(child.go, list);
+            }
+        }
+
+        // ---- messages ----
+
+        internal sealed class Messages
+        {
+            public MethodInfo Awake, OnEnable, Start, Update, OnDisable, OnDestroy, OnTriggerEnter;
+        }
+
+        static readonly Dictionary<Type, Messages> messageCache = new Dictionary<Type, Messages>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
+
+        internal static Messages MessagesOf(Type t)
+        {
+            if (!messageCache.TryGetValue(t, out Messages m))
+            {
+                m = new Messages
+                {
+                    Awake = FindMethod(t, "Awake", 0),
+                    OnEnable = FindMethod(t, "OnEnable", 0),
+                    Start = FindMethod(t, "Start", 0),
+                    Update = FindMethod(t, "Update", 0),
+                    OnDisable = FindMethod(t, "OnDisable", 0),
+                    OnDestroy = FindMethod(t, "OnDestroy", 0),
+                    OnTriggerEnter = FindMethod(t, "OnTriggerEnter", 1),
+                };
+                messageCache[t] = m;
+            }
+            return m;
+        }
+
+        // An instance method by name and parameter count, public or not, searched from the most
+        // derived class up.
+        internal static MethodInfo FindMethod(Type type, string name, int argc)
+        {
+            if (methodCache.TryGetValue((type, name, argc), out MethodInfo found))
+            {
+                return found;
+            }
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (Type t = type; t != null && t != typeof(Object) && found == null; t = t.BaseType)
+            {
+                foreach (MethodInfo m in t.GetMethods(flags))
+                {
+                    if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length == argc)
+                    {
+                        found = m;
+                        break;
+                    }
+                }
+            }
+            methodCache[(type, name, argc)] = found;
+            return found;
+        }
+
+        // Calls a script method; an exception is logged and the frame goes on, as in the engine.
+        internal static void Call(object target, MethodInfo m, object[] args)
+        {
+            if (m == null)
+            {
+                return;
+            }
+            try
+            {
+                m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
+            }
+            catch (Exception e)
+            {
+                LogException(e, m);
+            }
+        }
+
+        static void LogException(Exception e, MethodInfo m)
+        {
+            string where = m == null ? "" : " (in " + m.DeclaringType.Name + "." + m.Name + ")";
+            Console.Out.WriteLine(e.GetType().Name + ": " + e.Message + where);
+            Console.Error.WriteLine(e);
+        }
+
+        internal static void Send(GameObject go, string methodName, bool hasArg, object value)
+        {
+            bool any = false;
+            foreach (Component c in go.components.ToArray())
+            {
+                if (!(c is MonoBehaviour mb) || mb.destroyed)
+                {
+                    continue;
+                }
+                MethodInfo m = hasArg ? FindMethod(mb.GetType(), methodName, 1) : null;
+                object[] args = m != null ? new[] { value } : null;
+                m = m ?? FindMethod(mb.GetType(), methodName, 0);
+                if (m != null)
+                {
+                    any = true;
+                    Call(mb, m, args);
+                }
+            }
+            if (!any)
+            {
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            }
+        }
+
+        // ---- Invoke ----
+
+        internal sealed class InvokeRec
+        {
+            public MonoBehaviour owner;
+            public string name;
+            public MethodInfo method;
+            public double due;
+            public int frame;
+            public long order;
+            public bool dead;
+        }
+
+        static long invokeOrder;
+
+        internal static void AddInvoke(MonoBehaviour owner, string name, float delay)
+        {
+            MethodInfo m = FindMethod(owner.GetType(), name, 0);
+            if (m == null)
+            {
+                Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + name + " couldn't be called.");
+                return;
+            }
+            invokes.Add(new InvokeRec { owner = owner, name = name, method = m, due = now + delay, frame = frame, order = ++invokeOrder });
+        }
+
+        static void InvokePhase()
+        {
+            List<InvokeRec> due = null;
+            foreach (InvokeRec r in invokes)
+            {
+                if (!r.dead && !r.owner.destroyed && r.frame < frame && r.due <= now + Eps)
+                {
+                    (due ??= new List<InvokeRec>()).Add(r);
+                }
+            }
+            if (due == null)
+            {
+                return;
+            }
+            due.Sort((a, b) => a.due != b.due ? a.due.CompareTo(b.due) : a.order.CompareTo(b.order));
+            foreach (InvokeRec r in due)
+            {
+                if (r.dead || r.owner.destroyed)
+                {
+                    continue;
+                }
+                r.dead = true;
+                Call(r.owner, r.method, null);
+            }
+            invokes.RemoveAll(r => r.dead);
+        }
+
+        // ---- coroutines ----
+
+        internal static void Advance(Coroutine co)
+        {
+            while (true)
+            {
+                if (co.done || co.owner.destroyed)
+                {
+                    co.done = true;
+                    return;
+                }
+                IEnumerator top = co.stack.Peek();
+                bool more;
+                try
+                {
+                    more = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    LogException(e, null);
+                    co.done = true;
+                    return;
+                }
+                if (co.done)
+                {
+                    return;
+                }
+                if (!more)
+                {
+                    co.stack.Pop();
+                    if (co.stack.Count == 0)
+                    {
+                        co.done = true;
+                        return;
+                    }
+                    continue;
+                }
+                object y = top.Current;
+                co.frame = frame;
+                co.wakeAt = 0;
+                co.waitFor = null;
+                if (y is IEnumerator nested)
+                {
+                    co.stack.Push(nested);
+                    continue;
+                }
+                if (y is WaitForSeconds w)
+                {
+                    co.wakeAt = now + w.seconds;
+                }
+                else if (y is Coroutine other)
+                {
+                    co.waitFor = other;
+                }
+                return;
+            }
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            foreach (Coroutine co in coroutines)
+            {
+                if (ReferenceEquals(co.owner, owner))
+                {
+                    co.done = true;
+                }
+            }
+        }
+
+        static void CoroutinePhase()
+        {
+            if (coroutines.Count == 0)
+            {
+                return;
+            }
+            foreach (Coroutine co in coroutines.ToArray())
+            {
+                if (!co.done && !co.owner.destroyed && co.frame < frame && co.wakeAt <= now + Eps
+                    && (co.waitFor == null || co.waitFor.done))
+                {
+                    Advance(co);
+                }
+            }
+            coroutines.RemoveAll(c => c.done || c.owner.destroyed);
+        }
+
+        // ---- frame phases ----
+
+        static void StartPhase()
+        {
+            if (pendingStart.Count == 0)
+            {
+                return;
+            }
+            List<MonoBehaviour> list = pendingStart;
+            pendingStart = new List<MonoBehaviour>();
+            list.Sort((a, b) => a.seq.CompareTo(b.seq));
+            List<MonoBehaviour> keep = new List<MonoBehaviour>();
+            foreach (MonoBehaviour b in list)
+            {
+                if (b.destroyed || b.started)
+                {
+                    continue;
+                }
+                if (!b.m_Enabled || b.dying || b.go.dying || b.go.isPrefab || !b.go.activeInHierarchy)
+                {
+                    keep.Add(b);
+                    continue;
+                }
+                b.started = true;
+                Call(b, b.msgs.Start, null);
+            }
+            pendingStart.AddRange(keep);
+        }
+
+        static void UpdatePhase()
+        {
+            int n = behaviours.Count;
+            for (int i = 0; i < n; i++)
+            {
+                MonoBehaviour b = behaviours[i];
+                MethodInfo m = b.msgs.Update;
+                if (m == null || b.destroyed || !b.started || !b.m_Enabled || b.dying || b.go.dying || !b.go.activeInHierarchy)
+                {
+                    continue;
+                }
+                if (b.updateCall == null)
+                {
+                    b.updateCall = m.ReturnType == typeof(void) ? (Action)Delegate.CreateDelegate(typeof(Action), b, m) : () => Call(b, m, null);
+                }
+                try
+                {
+                    b.updateCall();
+                }
+                catch (Exception e)
+                {
+                    LogException(e, m);
+                }
+            }
+        }
+
+        // ---- physics: sphere triggers ----
+
+        struct Shape
+        {
+            public Collider col;
+            public bool sphere;
+            public bool moving;
+            public Rigidbody body;
+            public Vector3 center;
+            public float radius;
+            public Quaternion inverseRot;
+            public Vector3 half;
+            public float reach;
+        }
+
+        static Shape[] shapes = new Shape[64];
+        static float[] sortKeys = new float[64];
+        static int[] sortOrder = new int[64];
+        static HashSet<long> overlaps = new HashSet<long>(), overlapsNext = new HashSet<long>();
+        static readonly List<(int, int)> entered = new List<(int, int)>();
+
+        // Sphere colliders with a rigidbody (on them or above) against every other collider, pairs
+        // found by sweeping along x; OnTriggerEnter goes both ways when a pair starts to overlap.
+        static void PhysicsPhase()
+        {
+            int count = 0;
+            bool anyMoving = false;
+            foreach (Collider c in colliders)
+            {
+                if (c.destroyed || !c.enabled || c.go.isPrefab || !c.go.activeInHierarchy)
+                {
+                    continue;
+                }
+                Transform t = c.go.tr;
+                Vector3 ls = t.lossyScale;
+                Shape s = new Shape { col = c, body = BodyOf(t) };
+                if (c is SphereCollider sc)
+                {
+                    s.sphere = true;
+                    s.moving = !(s.body is null);
+                    s.center = t.TransformPoint(sc.center);
+                    s.radius = sc.radius * Math.Max(Math.Abs(ls.x), Math.Max(Math.Abs(ls.y), Math.Abs(ls.z)));
+                    s.reach = s.radius;
+                    anyMoving |= s.moving;
+                }
+                else if (c is BoxCollider bc)
+                {
+                    s.center = t.TransformPoint(bc.center);
+                    s.inverseRot = Quaternion.Inverse(t.rotation);
+                    s.half = new Vector3(Math.Abs(bc.size.x * ls.x), Math.Abs(bc.size.y * ls.y), Math.Abs(bc.size.z * ls.z)) * 0.5f;
+                    s.reach = s.half.magnitude;
+                }
+                else
+                {
+                    continue;
+                }
+                if (count == shapes.Length)
+                {
+                    Array.Resize(ref shapes, count * 2);
+                    Array.Resize(ref sortKeys, count * 2);
+                    Array.Resize(ref sortOrder, count * 2);
+                }
+                sortKeys[count] = s.center.x - s.reach;
+                sortOrder[count] = count;
+                shapes[count++] = s;
+            }
+            overlapsNext.Clear();
+            entered.Clear();
+            if (anyMoving)
+            {
+                Array.Sort(sortKeys, sortOrder, 0, count);
+                for (int ii = 0; ii < count; ii++)
+                {
+                    int i = sortOrder[ii];
+                    ref Shape a = ref shapes[i];
+                    float maxX = a.center.x + a.reach;
+                    for (int jj = ii + 1; jj < count && sortKeys[jj] <= maxX; jj++)
+                    {
+                        int j = sortOrder[jj];
+                        ref Shape b = ref shapes[j];
+                        if ((!a.moving && !b.moving) || ReferenceEquals(a.body, b.body))
+                        {
+                            continue;
+                        }
+                        // The moving sphere takes the sphere's part; of two, the earlier collider.
+                        bool aFirst = a.moving && (!b.moving || i < j);
+                        int si = aFirst ? i : j, oi = aFirst ? j : i;
+                        if (!Overlaps(ref shapes[si], ref shapes[oi]))
+                        {
+                            continue;
+                        }
+                        int id1 = shapes[si].col.id, id2 = shapes[oi].col.id;
+                        long key = id1 < id2 ? ((long)id1 << 32) | (uint)id2 : ((long)id2 << 32) | (uint)id1;
+                        overlapsNext.Add(key);
+                        if (!overlaps.Contains(key))
+                        {
+                            entered.Add((si, oi));
+                        }
+                    }
+                }
+            }
+            HashSet<long> swap = overlaps;
+            overlaps = overlapsNext;
+            overlapsNext = swap;
+            // Sent in collider order (the sphere's, then the other's), whatever the sweep order.
+            entered.Sort();
+            (Collider, Collider)[] pairs = new (Collider, Collider)[entered.Count];
+            for (int k = 0; k < pairs.Length; k++)
+            {
+                pairs[k] = (shapes[entered[k].Item1].col, shapes[entered[k].Item2].col);
+            }
+            Array.Clear(shapes, 0, count);
+            foreach ((Collider sphere, Collider other) in pairs)
+            {
+                SendTrigger(sphere.go, other);
+                SendTrigger(other.go, sphere);
+            }
+        }
+
+        static bool Overlaps(ref Shape a, ref Shape b)
+        {
+            Vector3 d = b.center - a.center;
+            float reach = a.radius + b.reach;
+            if (d.sqrMagnitude >= reach * reach)
+            {
+                return false;
+            }
+            if (b.sphere)
+            {
+                return true;
+            }
+            Vector3 p = b.inverseRot * (a.center - b.center);
+            float x = p.x - Mathf.Clamp(p.x, -b.half.x, b.half.x);
+            float y = p.y - Mathf.Clamp(p.y, -b.half.y, b.half.y);
+            float z = p.z - Mathf.Clamp(p.z, -b.half.z, b.half.z);
+            return x * x + y * y + z * z < a.radius * a.radius;
+        }
+
+        static Rigidbody BodyOf(Transform t)
+        {
+            for (; !(t is null); t = t.parentT)
+            {
+                foreach (Component c in t.go.components)
+                {
+                    if (c is Rigidbody rb && !rb.destroyed)
+                    {
+                        return rb;
+                    }
+                }
+            }
+            return null;
+        }
+
+        static void SendTrigger(GameObject go, Collider other)
+        {
+            if (go.destroyed)
+            {
+                return;
+            }
+            object[] args = { other };
+            foreach (Component c in go.components.ToArray())
+            {
+                if (c is MonoBehaviour mb && !mb.destroyed && mb.msgs.OnTriggerEnter != null
+                    && mb.msgs.OnTriggerEnter.GetParameters()[0].ParameterType.IsInstanceOfType(other))
+                {
+                    Call(mb, mb.msgs.OnTriggerEnter, args);
+                }
+            }
+        }
+
+        // ---- Destroy ----
+
+        sealed class DestroyRec
+        {
+            public Object obj;
+            public double due;
+        }
+
+        internal static void QueueDestroy(Object obj, float t)
+        {
+            if (!obj)
+            {
+                return;
+            }
+            if (t <= 0f)
+            {
+                if (obj is GameObject go)
+                {
+                    List<GameObject> list = new List<GameObject>();
+                    CollectAll(go, list);
+                    foreach (GameObject g in list)
+                    {
+                        g.dying = true;
+                    }
+                }
+                else
+                {
+                    obj.dying = true;
+                }
+            }
+            destroyQueue.Add(new DestroyRec { obj = obj, due = now + Math.Max(t, 0f) });
+        }
+
+        static void DestroyPhase()
+        {
+            while (true)
+            {
+                List<DestroyRec> due = destroyQueue.FindAll(r => r.due <= now + Eps);
+                if (due.Count == 0)
+                {
+                    return;
+                }
+                destroyQueue.RemoveAll(r => r.due <= now + Eps);
+                foreach (DestroyRec r in due)
+                {
+                    DestroyNow(r.obj);
+                }
+            }
+        }
+
+        static void DestroyNow(Object obj)
+        {
+            if (obj.destroyed)
+            {
+                return;
+            }
+            if (obj is GameObject go)
+            {
+                DestroyGameObject(go);
+            }
+            else if (obj is Transform)
+            {
+                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
+            }
+            else if (obj is Component c)
+            {
+                if (c is MonoBehaviour mb)
+                {
+                    StopCoroutines(mb);
+                    if (mb.onEnabled)
+                    {
+                        mb.onEnabled = false;
+                        Call(mb, mb.msgs.OnDisable, null);
+                    }
+                    if (mb.awoken)
+                    {
+                        Call(mb, mb.msgs.OnDestroy, null);
+                    }
+                }
+                c.destroyed = true;
+                c.go.components.Remove(c);
+                anyDestroyed = true;
+            }
+            else
+            {
+                obj.destroyed = true;
+            }
+        }
+
+        // Disables, then destroys, the object and its whole hierarchy at once.
+        static void DestroyGameObject(GameObject root)
+        {
+            if (root.destroyed)
+            {
+                return;
+            }
+            List<GameObject> list = new List<GameObject>();
+            CollectAll(root, list);
+            foreach (GameObject g in list)
+            {
+                foreach (Component c in g.components.ToArray())
+                {
+                    if (c is MonoBehaviour mb && mb.onEnabled)
+                    {
+                        mb.onEnabled = false;
+                        StopCoroutines(mb);
+                        Call(mb, mb.msgs.OnDisable, null);
+                    }
+                }
+            }
+            foreach (GameObject g in list)
+            {
+                foreach (Component c in g.components.ToArray())
+                {
+                    if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed)
+                    {
+                        Call(mb, mb.msgs.OnDestroy, null);
+                    }
+                }
+            }
+            foreach (GameObject g in list)
+            {
+                g.destroyed = true;
+                foreach (Component c in g.components)
+                {
+                    c.destroyed = true;
+                }
+            }
+            Transform p = root.tr.parentT;
+            if (!(p is null))
+            {
+                p.children.Remove(root.tr);
+            }
+            anyDestroyed = true;
+        }
+
+        static void Compact()
+        {
+            if (!anyDestroyed)
+            {
+                return;
+            }
+            anyDestroyed = false;
+            objects.RemoveAll(o => o.destroyed);
+            behaviours.RemoveAll(b => b.destroyed);
+            colliders.RemoveAll(c => c.destroyed);
+            cameras.RemoveAll(c => c.destroyed);
+            pendingStart.RemoveAll(b => b.destroyed);
+            invokes.RemoveAll(r => r.dead || r.owner.destroyed);
+            coroutines.RemoveAll(c => c.done || c.owner.destroyed);
+            destroyQueue.RemoveAll(r => r.obj.destroyed);
+        }
+
+        // ---- Instantiate ----
+
+        internal static Object Clone(Object original)
+        {
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            if (original is GameObject || original is Component)
+            {
+                GameObject src = original as GameObject ?? ((Component)original).go;
+                List<(Component, Component)> pairs = new List<(Component, Component)>();
+                GameObject root = CloneObject(src, null, map, pairs);
+                root.name = src.name + "(Clone)";
+                root.tr.localPos = src.tr.position;
+                root.tr.localRot = src.tr.rotation;
+                root.tr.localScl = src.tr.localScl;
+                if (!(src.tr.parentT is null))
+                {
+                    root.tr.hasLocalHint = false;
+                }
+                foreach ((Component from, Component to) in pairs)
+                {
+                    CopyFields(from, to, map);
+                }
+                if (!Loading && !root.isPrefab)
+                {
+                    List<GameObject> list = new List<GameObject>();
+                    CollectActive(root, list);
+                    foreach (GameObject g in list)
+                    {
+                        foreach (Component c in g.components.ToArray())
+                        {
+                            if (c is MonoBehaviour mb && !mb.awoken && g.activeInHierarchy)
+                            {
+                                Activate(mb);
+                            }
+                        }
+                    }
+                }
+                return map[original];
+            }
+            if (original is Material mat)
+            {
+                return new Material(mat) { name = mat.name + "(Clone)" };
+            }
+            Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
+            CopyFields(original, copy, map);
+            copy.name = original.name + "(Clone)";
+            return copy;
+        }
+
+        static GameObject CloneObject(GameObject src, Transform parent, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
+        {
+            GameObject g = new GameObject(src.name);
+            g.tag = src.tag;
+            g.layer = src.layer;
+            g.activeFlag = src.activeFlag;
+            g.tr.CopyLocal(src.tr);
+            map[src] = g;
+            map[src.tr] = g.tr;
+            if (!(parent is null))
+            {
+                g.tr.parentT = parent;
+                parent.children.Add(g.tr);
+            }
+            foreach (Component c in src.components)
+            {
+                if (c is Transform || c.destroyed)
+                {
+                    continue;
+                }
+                Component n = (Component)Activator.CreateInstance(c.GetType(), true);
+                Attach(g, n);
+                map[c] = n;
+                pairs.Add((c, n));
+            }
+            foreach (Transform child in src.tr.children)
+            {
+                if (!child.destroyed)
+                {
+                    CloneObject(child.go, g.tr, map, pairs);
+                }
+            }
+            return g;
+        }
+
+        static readonly Dictionary<Type, FieldInfo[]> serializedFields = new Dictionary<Type, FieldInfo[]>();
+        static readonly Dictionary<Type, FieldInfo[]> allFields = new Dictionary<Type, FieldInfo[]>();
+        static readonly Dictionary<Type, bool> copyable = new Dictionary<Type, bool>();
+
+        // Public or [SerializeField] instance fields through the class hierarchy (or all instance
+        // fields for a [Serializable] class), without [NonSerialized] ones, of a type that is copied.
+        static FieldInfo[] FieldsOf(Type type, bool all)
+        {
+            Dictionary<Type, FieldInfo[]> cache = all ? allFields : serializedFields;
+            if (cache.TryGetValue(type, out FieldInfo[] result))
+            {
+                return result;
+            }
+            List<FieldInfo> list = new List<FieldInfo>();
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (Type t = type; t != null && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(flags))
+                {
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || (!all && f.IsInitOnly) || !IsCopyable(f.FieldType))
+                    {
+                        continue;
+                    }
+                    if (all || f.IsPublic || f.IsDefined(typeof(SerializeField), true))
+                    {
+                        list.Add(f);
+                    }
+                }
+            }
+            result = list.ToArray();
+            cache[type] = result;
+            return result;
+        }
+
+        static bool IsCopyable(Type t)
+        {
+            if (copyable.TryGetValue(t, out bool ok))
+            {
+                return ok;
+            }
+            if (typeof(Object).IsAssignableFrom(t) || t.IsValueType || t == typeof(string))
+            {
+                ok = true;
+            }
+            else if (t.IsArray)
+            {
+                ok = t.GetArrayRank() == 1 && IsCopyable(t.GetElementType());
+            }
+            else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                ok = IsCopyable(t.GetGenericArguments()[0]);
+            }
+            else
+            {
+                ok = t.IsClass && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t)
+                    && t.IsDefined(typeof(SerializableAttribute), false);
+            }
+            copyable[t] = ok;
+            return ok;
+        }
+
+        static void CopyFields(object from, object to, Dictionary<Object, Object> map)
+        {
+            foreach (FieldInfo f in FieldsOf(from.GetType(), false))
+            {
+                f.SetValue(to, CopyValue(f.GetValue(from), map, 0));
+            }
+        }
+
+        static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
+        {
+            if (v is null)
+            {
+                return null;
+            }
+            if (v is Object uo)
+            {
+                return map.TryGetValue(uo, out Object mapped) ? mapped : uo;
+            }
+            Type t = v.GetType();
+            if (t.IsValueType || v is string)
+            {
+                return v;
+            }
+            if (v is Array arr)
+            {
+                Array copy = Array.CreateInstance(t.GetElementType(), arr.Length);
+                for (int i = 0; i < arr.Length; i++)
+                {
+                    copy.SetValue(CopyValue(arr.GetValue(i), map, depth), i);
+                }
+                return copy;
+            }
+            if (v is IList list && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList copy = (IList)Activator.CreateInstance(t);
+                foreach (object e in list)
+                {
+                    copy.Add(CopyValue(e, map, depth));
+                }
+                return copy;
+            }
+            if (depth >= 10 || !IsCopyable(t))
+            {
+                return null;
+            }
+            object obj = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true)
+                : RuntimeHelpers.GetUninitializedObject(t);
+            foreach (FieldInfo f in FieldsOf(t, true))
+            {
+                f.SetValue(obj, CopyValue(f.GetValue(v), map, depth + 1));
+            }
+            return obj;
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    using System.Collections.Generic;
+
+    public struct Scene
+    {
+        // All live non-prefab root objects, kept-on-load ones included, in creation order.
+        public GameObject[] GetRootGameObjects()
+        {
+            List<GameObject> roots = new List<GameObject>();
+            foreach (GameObject go in Engine.objects)
+            {
+                if (!go.destroyed && !go.isPrefab && go.transform.parent is null)
+                {
+                    roots.Add(go);
+                }
+            }
+            return roots.ToArray();
+        }
+    }
+
+    public static class SceneManager
+    {
+        public static Scene GetActiveScene()
+        {
+            return new Scene();
+        }
+    }
+}
