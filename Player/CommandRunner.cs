@@ -57,7 +57,13 @@ public static class CommandRunner
                     Engine.Run(ParseSeconds(rest));
                     break;
                 case "hold":
-                    float seconds = ParseSeconds(rest);
+                    // hold S [X,Y]: the pointer goes down (at screen point X,Y if given) for S seconds.
+                    string[] holdArgs = rest.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                    float seconds = ParseSeconds(holdArgs.Length > 0 ? holdArgs[0] : "");
+                    if (holdArgs.Length > 1)
+                    {
+                        Input.mousePosition = (Vector3)Convert(holdArgs[1], typeof(Vector3));
+                    }
                     Input.pointerHeld = true;
                     try
                     {
@@ -313,6 +319,18 @@ public static class CommandRunner
         {
             return;
         }
+        // Then the object itself (e.g. SetActive).
+        MethodInfo own = FindMethod(typeof(GameObject), member, arg != null);
+        if (own != null && own.GetParameters().Length == (arg == null ? 0 : 1))
+        {
+            object[] ownArgs = arg == null ? new object[0] : new[] { Convert(arg, own.GetParameters()[0].ParameterType) };
+            object result = Invoke(own, own.IsStatic ? null : go, ownArgs);
+            if (own.ReturnType != typeof(void))
+            {
+                Console.WriteLine("GameObject." + member + " -> " + Format(result));
+            }
+            return;
+        }
 
         // No method: a settable property or public field of that name stands for it.
         foreach (Component c in go.GetComponents<Component>())
@@ -518,7 +536,7 @@ public static class CommandRunner
             return;
         }
         Transform t = go.transform;
-        StringBuilder head = new StringBuilder(PathOf(go) + " active " + go.activeSelf + (go.activeInHierarchy ? "" : " (hidden)")
+        StringBuilder head = new StringBuilder(PathOf(go) + " active " + go.activeSelf + (go.activeSelf && !go.activeInHierarchy ? " (parent inactive)" : "")
             + " tag " + go.tag + " layer " + go.layer + " children " + t.childCount);
         for (int i = 0; i < t.childCount && i < 12; i++)
         {
@@ -600,7 +618,13 @@ public static class CommandRunner
         UnityEngine.Object uo = value as UnityEngine.Object;
         if (uo is object)
         {
-            return uo == null ? "destroyed" : uo.name;
+            if (uo == null)
+            {
+                return "destroyed";
+            }
+            string label = uo.name.Length > 0 ? uo.name : "(" + uo.GetType().Name + ")";
+            Material material = uo as Material;
+            return material != null ? label + Format(material.color) : label;
         }
         if (value is string) return "\"" + ((string)value).Replace("\n", "\\n") + "\"";
         if (value is float) return ((float)value).ToString("0.###", Inv);

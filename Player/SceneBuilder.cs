@@ -146,7 +146,7 @@ public static class SceneBuilder
 
     static GameObject MakeCamera(GameObject parent)
     {
-        GameObject cam = Make("Main Camera", parent, typeof(Camera)).Tagged("MainCamera");
+        GameObject cam = Make("MainCamera", parent, typeof(Camera)).Tagged("MainCamera");
         return cam;
     }
 
@@ -257,12 +257,12 @@ public static class SceneBuilder
         Material particleMat = NewMaterial("ParticleMat", Color.white);
 
         // Camera on a parent that GameManager can turn; water, ground and light.
-        GameObject cameraParent = Make("CameraParent", null).At(0, 0, 10);
-        GameObject cam = MakeCamera(cameraParent).At(0, 8.9f, -26.84f);
+        GameObject cameraParent = Make("CameraParent", null);
+        GameObject cam = MakeCamera(cameraParent).At(0, 8.9f, -16.84f);
         cam.transform.localEulerAngles = new Vector3(35, 0, 0);
         cam.AddComponent<ShakeEffect>();
         gm.CameraParent = cameraParent.transform;
-        GameObject light = Make("Directional Light", null, typeof(Light));
+        GameObject light = Make("DirectionalLight", null, typeof(Light));
         light.transform.localEulerAngles = new Vector3(50, -30, 0);
         GameObject water = Shape("Water", null, waterMat, typeof(LowPolyWaterScript)).At(0, -3f, 20);
         gm.LowPolyWater = water.Get<LowPolyWaterScript>();
@@ -428,6 +428,7 @@ public static class SceneBuilder
         skin.LeftBtnObj = MakeButton("LeftBtn", skin.gameObject, skin, "LeftBtn").gameObject;
         skin.RightBtnObj = MakeButton("RightBtn", skin.gameObject, skin, "RightBtn").gameObject;
         MakeButton("BackBtn", skin.gameObject, skin, "BackBtn");
+        MakeText("Label", skin.gameObject, "TOWER SKINS");
 
         // Screens start active: each one's Start registers it and hides it.
         GameObject comingSoon = Make("ComingSoonScreen", canvas, typeof(ComingSoonScreen));
@@ -436,6 +437,7 @@ public static class SceneBuilder
         CountinueScreen countinue = Make("CountinueScreen", canvas, typeof(CountinueScreen)).Get<CountinueScreen>();
         countinue.CircleFill = MakeImage("CircleFill", countinue.gameObject);
         countinue.HeartIcon = MakeImage("HeartIcon", countinue.gameObject);
+        MakeText("Label", countinue.gameObject, "CONTINUE?");
         MakeButton("CountinueBtn", countinue.gameObject, countinue, "CountinueBtn");
         MakeButton("CloseBtn", countinue.gameObject, countinue, "CloseBtn");
 
@@ -561,6 +563,7 @@ public static class SceneBuilder
         down.callback.AddPersistentListener(menu, "PlayBtn");
         play.Get<EventTrigger>().triggers.Add(down);
         menu.PlayBtnObj = play;
+        MakeText("Label", play, "TAP TO PLAY");
 
         MakeButton("SettingsBtn", m, menu, "SettingsBtn");
         GameObject settings = Make("SettingsPanel", m).Hidden();
@@ -679,7 +682,7 @@ public static class SceneBuilder
     static void BuildTweens()
     {
         MakeCamera(null).At(0, 0, -10);
-        Make("Directional Light", null, typeof(Light));
+        Make("DirectionalLight", null, typeof(Light));
         Material mat = NewMaterial("CubeMat", Color.white);
         Basics basics = Make("Basics", null, typeof(Basics)).Get<Basics>();
         basics.cubeA = Shape("CubeA", null, mat).At(-2, 0, 0).transform;

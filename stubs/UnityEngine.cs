@@ -66,7 +66,7 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return name + " (" + GetType().FullName + ")";
+            return destroyed ? "null" : name + " (" + GetType().FullName + ")";
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -618,6 +618,12 @@ namespace UnityEngine
         internal bool hasLocalHint, hasWorldHint;
         internal Vector3 localHint, worldHint;
         internal Quaternion localHintRot, worldHintRot;
+        // Cached by the physics pass.
+        internal int worldPass, bodyVersion = -1;
+        internal float[] world;
+        internal Quaternion worldRot;
+        internal Vector3 worldScale;
+        internal Rigidbody body;
 
         internal Transform()
         {
@@ -643,6 +649,7 @@ namespace UnityEngine
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
             bool was = go.activeInHierarchy;
+            Engine.structureVersion++;
             if (!(parentT is null))
             {
                 parentT.children.Remove(this);
@@ -1053,6 +1060,7 @@ namespace UnityEngine
         static bool anyDestroyed;
         internal static int frame;
         internal static double now;
+        internal static int structureVersion;
 
         public static bool Loading { get; private set; }
 
@@ -1122,6 +1130,7 @@ namespace UnityEngine
 
         internal static void Attach(GameObject go, Component c)
         {
+            structureVersion++;
             c.go = go;
             go.components.Add(c);
             if (c is MonoBehaviour mb)
@@ -1314,19 +1323,20 @@ namespace UnityEngine
         }
 
         // Calls a script method; an exception is logged and the frame goes on, as in the engine.
-        internal static void Call(object target, MethodInfo m, object[] args)
+        internal static object Call(object target, MethodInfo m, object[] args)
         {
             if (m == null)
             {
-                return;
+                return null;
             }
             try
             {
-                m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
+                return m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
             }
             catch (Exception e)
             {
                 LogException(e, m);
+                return null;
             }
         }
 
@@ -1524,7 +1534,10 @@ namespace UnityEngine
                     continue;
                 }
                 b.started = true;
-                Call(b, b.msgs.Start, null);
+                if (Call(b, b.msgs.Start, null) is IEnumerator routine)
+                {
+                    b.StartCoroutine(routine);
+                }
             }
             pendingStart.AddRange(keep);
         }
@@ -1560,14 +1573,11 @@ namespace UnityEngine
         struct Shape
         {
             public Collider col;
-            public bool sphere;
-            public bool moving;
             public Rigidbody body;
-            public Vector3 center;
-            public float radius;
-            public Quaternion inverseRot;
-            public Vector3 half;
-            public float reach;
+            public bool sphere, moving;
+            public float x, y, z, radius, reach;
+            // Box: half extents along its world axes u, v, w.
+            public float hx, hy, hz, ux, uy, uz, vx, vy, vz, wx, wy, wz;
         }
 
         static Shape[] shapes = new Shape[64];
@@ -1575,13 +1585,28 @@ namespace UnityEngine
         static int[] sortOrder = new int[64];
         static HashSet<long> overlaps = new HashSet<long>(), overlapsNext = new HashSet<long>();
         static readonly List<(int, int)> entered = new List<(int, int)>();
+        static int physicsPass;
 
         // Sphere colliders with a rigidbody (on them or above) against every other collider, pairs
         // found by sweeping along x; OnTriggerEnter goes both ways when a pair starts to overlap.
         static void PhysicsPhase()
         {
+            physicsPass++;
             int count = 0;
             bool anyMoving = false;
+            foreach (Collider c in colliders)
+            {
+                if (c is SphereCollider && !c.destroyed && c.enabled && !c.go.isPrefab && !(BodyOf(c.go.tr) is null) && c.go.activeInHierarchy)
+                {
+                    anyMoving = true;
+                    break;
+                }
+            }
+            if (!anyMoving)
+            {
+                overlaps.Clear();
+                return;
+            }
             foreach (Collider c in colliders)
             {
                 if (c.destroyed || !c.enabled || c.go.isPrefab || !c.go.activeInHierarchy)
@@ -1589,23 +1614,32 @@ namespace UnityEngine
                     continue;
                 }
                 Transform t = c.go.tr;
-                Vector3 ls = t.lossyScale;
+                World(t);
                 Shape s = new Shape { col = c, body = BodyOf(t) };
+                float[] m = t.world;
                 if (c is SphereCollider sc)
                 {
+                    Vector3 p = sc.center;
                     s.sphere = true;
                     s.moving = !(s.body is null);
-                    s.center = t.TransformPoint(sc.center);
-                    s.radius = sc.radius * Math.Max(Math.Abs(ls.x), Math.Max(Math.Abs(ls.y), Math.Abs(ls.z)));
+                    s.x = m[0] * p.x + m[1] * p.y + m[2] * p.z + m[3];
+                    s.y = m[4] * p.x + m[5] * p.y + m[6] * p.z + m[7];
+                    s.z = m[8] * p.x + m[9] * p.y + m[10] * p.z + m[11];
+                    s.radius = sc.radius * Math.Max(Math.Abs(t.worldScale.x), Math.Max(Math.Abs(t.worldScale.y), Math.Abs(t.worldScale.z)));
                     s.reach = s.radius;
-                    anyMoving |= s.moving;
                 }
                 else if (c is BoxCollider bc)
                 {
-                    s.center = t.TransformPoint(bc.center);
-                    s.inverseRot = Quaternion.Inverse(t.rotation);
-                    s.half = new Vector3(Math.Abs(bc.size.x * ls.x), Math.Abs(bc.size.y * ls.y), Math.Abs(bc.size.z * ls.z)) * 0.5f;
-                    s.reach = s.half.magnitude;
+                    Vector3 p = bc.center, size = bc.size, ls = t.worldScale;
+                    Quaternion r = t.worldRot;
+                    s.x = m[0] * p.x + m[1] * p.y + m[2] * p.z + m[3];
+                    s.y = m[4] * p.x + m[5] * p.y + m[6] * p.z + m[7];
+                    s.z = m[8] * p.x + m[9] * p.y + m[10] * p.z + m[11];
+                    s.hx = Math.Abs(size.x * ls.x) * 0.5f;
+                    s.hy = Math.Abs(size.y * ls.y) * 0.5f;
+                    s.hz = Math.Abs(size.z * ls.z) * 0.5f;
+                    s.reach = (float)Math.Sqrt(s.hx * s.hx + s.hy * s.hy + s.hz * s.hz);
+                    Rotation(r, out s.ux, out s.vx, out s.wx, out s.uy, out s.vy, out s.wy, out s.uz, out s.vz, out s.wz);
                 }
                 else
                 {
@@ -1617,42 +1651,39 @@ namespace UnityEngine
                     Array.Resize(ref sortKeys, count * 2);
                     Array.Resize(ref sortOrder, count * 2);
                 }
-                sortKeys[count] = s.center.x - s.reach;
+                sortKeys[count] = s.x - s.reach;
                 sortOrder[count] = count;
                 shapes[count++] = s;
             }
             overlapsNext.Clear();
             entered.Clear();
-            if (anyMoving)
+            Array.Sort(sortKeys, sortOrder, 0, count);
+            for (int ii = 0; ii < count; ii++)
             {
-                Array.Sort(sortKeys, sortOrder, 0, count);
-                for (int ii = 0; ii < count; ii++)
+                int i = sortOrder[ii];
+                ref Shape a = ref shapes[i];
+                float maxX = a.x + a.reach;
+                for (int jj = ii + 1; jj < count && sortKeys[jj] <= maxX; jj++)
                 {
-                    int i = sortOrder[ii];
-                    ref Shape a = ref shapes[i];
-                    float maxX = a.center.x + a.reach;
-                    for (int jj = ii + 1; jj < count && sortKeys[jj] <= maxX; jj++)
+                    int j = sortOrder[jj];
+                    ref Shape b = ref shapes[j];
+                    if ((!a.moving && !b.moving) || ReferenceEquals(a.body, b.body))
                     {
-                        int j = sortOrder[jj];
-                        ref Shape b = ref shapes[j];
-                        if ((!a.moving && !b.moving) || ReferenceEquals(a.body, b.body))
-                        {
-                            continue;
-                        }
-                        // The moving sphere takes the sphere's part; of two, the earlier collider.
-                        bool aFirst = a.moving && (!b.moving || i < j);
-                        int si = aFirst ? i : j, oi = aFirst ? j : i;
-                        if (!Overlaps(ref shapes[si], ref shapes[oi]))
-                        {
-                            continue;
-                        }
-                        int id1 = shapes[si].col.id, id2 = shapes[oi].col.id;
-                        long key = id1 < id2 ? ((long)id1 << 32) | (uint)id2 : ((long)id2 << 32) | (uint)id1;
-                        overlapsNext.Add(key);
-                        if (!overlaps.Contains(key))
-                        {
-                            entered.Add((si, oi));
-                        }
+                        continue;
+                    }
+                    // The moving sphere takes the sphere's part; of two, the earlier collider.
+                    bool aFirst = a.moving && (!b.moving || i < j);
+                    int si = aFirst ? i : j, oi = aFirst ? j : i;
+                    if (!Overlaps(ref shapes[si], ref shapes[oi]))
+                    {
+                        continue;
+                    }
+                    int id1 = shapes[si].col.id, id2 = shapes[oi].col.id;
+                    long key = id1 < id2 ? ((long)id1 << 32) | (uint)id2 : ((long)id2 << 32) | (uint)id1;
+                    overlapsNext.Add(key);
+                    if (!overlaps.Contains(key))
+                    {
+                        entered.Add((si, oi));
                     }
                 }
             }
@@ -1674,11 +1705,12 @@ namespace UnityEngine
             }
         }
 
+        // Sphere a against sphere or box b.
         static bool Overlaps(ref Shape a, ref Shape b)
         {
-            Vector3 d = b.center - a.center;
+            float dx = a.x - b.x, dy = a.y - b.y, dz = a.z - b.z;
             float reach = a.radius + b.reach;
-            if (d.sqrMagnitude >= reach * reach)
+            if (dx * dx + dy * dy + dz * dz >= reach * reach)
             {
                 return false;
             }
@@ -1686,26 +1718,92 @@ namespace UnityEngine
             {
                 return true;
             }
-            Vector3 p = b.inverseRot * (a.center - b.center);
-            float x = p.x - Mathf.Clamp(p.x, -b.half.x, b.half.x);
-            float y = p.y - Mathf.Clamp(p.y, -b.half.y, b.half.y);
-            float z = p.z - Mathf.Clamp(p.z, -b.half.z, b.half.z);
-            return x * x + y * y + z * z < a.radius * a.radius;
+            float px = dx * b.ux + dy * b.uy + dz * b.uz;
+            float py = dx * b.vx + dy * b.vy + dz * b.vz;
+            float pz = dx * b.wx + dy * b.wy + dz * b.wz;
+            float ex = Math.Max(Math.Abs(px) - b.hx, 0f), ey = Math.Max(Math.Abs(py) - b.hy, 0f), ez = Math.Max(Math.Abs(pz) - b.hz, 0f);
+            return ex * ex + ey * ey + ez * ez < a.radius * a.radius;
         }
 
+        // The local-to-world matrix (3x4, row major), rotation and lossy scale, once per physics pass.
+        static void World(Transform t)
+        {
+            if (t.worldPass == physicsPass)
+            {
+                return;
+            }
+            t.worldPass = physicsPass;
+            Quaternion q = t.localRot;
+            Vector3 sc = t.localScl, pos = t.localPos;
+            Rotation(q, out float r00, out float r01, out float r02, out float r10, out float r11, out float r12, out float r20, out float r21, out float r22);
+            Span<float> l = stackalloc float[] { r00 * sc.x, r01 * sc.y, r02 * sc.z, pos.x, r10 * sc.x, r11 * sc.y, r12 * sc.z, pos.y, r20 * sc.x, r21 * sc.y, r22 * sc.z, pos.z };
+            float[] w = t.world ?? (t.world = new float[12]);
+            Transform p = t.parentT;
+            if (p is null)
+            {
+                l.CopyTo(w);
+                t.worldRot = q;
+                t.worldScale = sc;
+                return;
+            }
+            World(p);
+            float[] m = p.world;
+            for (int row = 0; row < 12; row += 4)
+            {
+                float a = m[row], b = m[row + 1], c = m[row + 2];
+                w[row] = a * l[0] + b * l[4] + c * l[8];
+                w[row + 1] = a * l[1] + b * l[5] + c * l[9];
+                w[row + 2] = a * l[2] + b * l[6] + c * l[10];
+                w[row + 3] = a * l[3] + b * l[7] + c * l[11] + m[row + 3];
+            }
+            t.worldRot = p.worldRot * q;
+            t.worldScale = new Vector3(p.worldScale.x * sc.x, p.worldScale.y * sc.y, p.worldScale.z * sc.z);
+        }
+
+        // Rotation matrix of a quaternion (normalised); its columns are the rotated x, y, z axes.
+        static void Rotation(Quaternion q, out float m00, out float m01, out float m02, out float m10, out float m11, out float m12,
+            out float m20, out float m21, out float m22)
+        {
+            float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
+            float s = n > 0f ? 2f / n : 0f;
+            float xx = q.x * q.x * s, yy = q.y * q.y * s, zz = q.z * q.z * s;
+            float xy = q.x * q.y * s, xz = q.x * q.z * s, yz = q.y * q.z * s;
+            float wx = q.w * q.x * s, wy = q.w * q.y * s, wz = q.w * q.z * s;
+            m00 = 1f - yy - zz;
+            m01 = xy - wz;
+            m02 = xz + wy;
+            m10 = xy + wz;
+            m11 = 1f - xx - zz;
+            m12 = yz - wx;
+            m20 = xz - wy;
+            m21 = yz + wx;
+            m22 = 1f - xx - yy;
+        }
+
+        // The rigidbody on the object or its nearest ancestor, cached until the hierarchy or the
+        // components change.
         static Rigidbody BodyOf(Transform t)
         {
-            for (; !(t is null); t = t.parentT)
+            if (t.bodyVersion == structureVersion)
             {
-                foreach (Component c in t.go.components)
+                return t.body;
+            }
+            Rigidbody found = null;
+            foreach (Component c in t.go.components)
+            {
+                if (c is Rigidbody rb && !rb.destroyed)
                 {
-                    if (c is Rigidbody rb && !rb.destroyed)
-                    {
-                        return rb;
-                    }
+                    found = rb;
+                    break;
                 }
             }
-            return null;
+            if (found is null && !(t.parentT is null))
+            {
+                found = BodyOf(t.parentT);
+            }
+            t.body = found;
+            t.bodyVersion = structureVersion;
+            return found;
         }
 
         static void SendTrigger(GameObject go, Collider other)
@@ -1807,6 +1905,7 @@ namespace UnityEngine
                 c.destroyed = true;
                 c.go.components.Remove(c);
                 anyDestroyed = true;
+                structureVersion++;
             }
             else
             {
@@ -1859,6 +1958,7 @@ namespace UnityEngine
                 p.children.Remove(root.tr);
             }
             anyDestroyed = true;
+            structureVersion++;
         }
 
         static void Compact()
@@ -1900,7 +2000,7 @@ namespace UnityEngine
                 {
                     CopyFields(from, to, map);
                 }
-                if (!Loading && !root.isPrefab)
+                if (!Loading)
                 {
                     List<GameObject> list = new List<GameObject>();
                     CollectActive(root, list);
@@ -1917,10 +2017,7 @@ namespace UnityEngine
                 }
                 return map[original];
             }
-            if (original is Material mat)
-            {
-                return new Material(mat) { name = mat.name + "(Clone)" };
-            }
+            // Materials, meshes, scriptable objects...: a new instance with the serialized fields.
             Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
             CopyFields(original, copy, map);
             copy.name = original.name + "(Clone)";
@@ -1940,6 +2037,7 @@ namespace UnityEngine
             {
                 g.tr.parentT = parent;
                 parent.children.Add(g.tr);
+                structureVersion++;
             }
             foreach (Component c in src.components)
             {
@@ -2016,8 +2114,9 @@ namespace UnityEngine
             }
             else
             {
-                ok = t.IsClass && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t)
-                    && t.IsDefined(typeof(SerializableAttribute), false);
+                // [Serializable] classes of the game or the stand-ins (not the runtime's own).
+                ok = t.IsClass && !t.IsAbstract && t.Assembly != typeof(object).Assembly
+                    && !typeof(Delegate).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false);
             }
             copyable[t] = ok;
             return ok;

@@ -139,7 +139,8 @@ public class BaseManager : MonoBehaviour
     public void AssignParent(Transform _parent)
     {
         // This relies on GemList being indexed the same as the patterns, with no gems removed in
-        // between.
+        // between. The gem starts from its base again, so a tower rebuilt under it keeps it on top.
+        GemList[LevelManager.instance.currentPatternNo].transform.position = BaseArray[LevelManager.instance.currentPatternNo].StackPos.position;
         GemList[LevelManager.instance.currentPatternNo].transform.parent = _parent;
         GemList[LevelManager.instance.currentPatternNo].transform.localPosition -= new Vector3(0, 0.55f, 0);
         GemList[LevelManager.instance.currentPatternNo].GetComponent<Gem>().SetAnimPos();

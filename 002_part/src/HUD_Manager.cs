@@ -152,7 +152,7 @@ public class HUD_Manager : MonoBehaviour
     {
         BaseManager.instance.BaseArray[LevelManager.instance.currentPatternNo].HitText.text = hitAnimCounter.ToString();
 
-        if (hitAnimCounter <= finalHitNum)
+        if (hitAnimCounter < finalHitNum)
         {
             hitAnimCounter++;
             // The count-up takes about 2 s in all; for example, a target of 20 gives a step every

@@ -29,7 +29,7 @@ public class ShakeEffect : MonoBehaviour
         shakeDefaultValue = 1;
         shakeAmount = 16f;
         decreaseFactor = 2f;
-        originalPos = transform.position;
+        originalPos = transform.localPosition;
         shake = shakeDefaultValue;
         enabled = true;
         canShake = true;

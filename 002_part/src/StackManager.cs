@@ -213,6 +213,11 @@ public class StackManager : MonoBehaviour
 		// Destroy is deferred to end of frame, so the child count stays stable while looping.
 		for(int i=0; i<this.transform.childCount; i++)
 		{
+			// The stage's gem rides on the tower but is BaseManager's: it clears it with the level.
+			if(this.transform.GetChild(i).GetComponent<Gem>())
+			{
+				continue;
+			}
 			Destroy(this.transform.GetChild(i).gameObject);
 		}
 		stackList.Clear ();
