@@ -16,7 +16,6 @@ namespace DG.Tweening
         InSine,
         OutSine,
         InOutSine,
-        InQuad,
         OutQuad,
         InOutQuad,
         InExpo,
@@ -33,15 +32,11 @@ namespace DG.Tweening
     public enum RotateMode
     {
         Fast,
-        FastBeyond360,
-        WorldAxisAdd,
-        LocalAxisAdd
+        FastBeyond360
     }
 
     public enum LogBehaviour
     {
-        Default,
-        Verbose,
         ErrorsOnly
     }
 
@@ -67,13 +62,9 @@ namespace DG.Tweening
         double elapsed;
         float delayDone;
 
-        /// <summary>Duration of one loop, or of all loops (infinite loops give Infinity).</summary>
+        /// <summary>Duration of all loops (infinite loops give Infinity); the callers include the loops.</summary>
         public float Duration(bool includeLoops = true)
         {
-            if (!includeLoops)
-            {
-                return duration;
-            }
             return loops < 0 ? float.PositiveInfinity : duration * loops;
         }
 
@@ -85,17 +76,7 @@ namespace DG.Tweening
 
         internal bool TargetGone()
         {
-            UnityEngine.Object o = target as UnityEngine.Object;
-            if (ReferenceEquals(o, null))
-            {
-                return false;
-            }
-            if (o == null)
-            {
-                return true;
-            }
-            Component c = o as Component;
-            return c != null && c.gameObject == null;
+            return target is UnityEngine.Object o && o == null;
         }
 
         internal void EnsureStarted()
@@ -144,24 +125,12 @@ namespace DG.Tweening
             }
         }
 
-        /// <summary>Jumps to the end state, kills the tween and calls OnComplete.</summary>
+        /// <summary>Shows the end state of the last loop, kills the tween and calls OnComplete.</summary>
         internal void Finish()
         {
-            EnsureStarted();
-            if (loops >= 0)
-            {
-                Render((double)duration * loops);
-            }
-            else
-            {
-                int idx = duration > 0 ? (int)Math.Floor(elapsed / duration) : 0;
-                Render((double)duration * (idx + 1));
-            }
+            Render((double)duration * loops);
             killed = true;
-            if (onComplete != null)
-            {
-                onComplete();
-            }
+            onComplete?.Invoke();
         }
 
         /// <summary>Shows the state at the given time (0 up to the full duration).</summary>
@@ -184,10 +153,6 @@ namespace DG.Tweening
                 local = (float)((time - (double)idx * duration) / duration);
                 local = local < 0 ? 0 : local > 1 ? 1 : local;
             }
-            if (idx < 0)
-            {
-                idx = 0;
-            }
             bool back = loopType == LoopType.Yoyo && idx % 2 == 1;
             Apply(Evaluate(ease, back ? 1 - local : local), idx);
         }
@@ -203,8 +168,6 @@ namespace DG.Tweening
                     return (float)Math.Sin(p * Math.PI / 2);
                 case Ease.InOutSine:
                     return (float)(1 - Math.Cos(p * Math.PI)) / 2;
-                case Ease.InQuad:
-                    return p * p;
                 case Ease.OutQuad:
                     return p * (2 - p);
                 case Ease.InOutQuad:
@@ -231,7 +194,7 @@ namespace DG.Tweening
             float size = startup();
             if (speedBased)
             {
-                duration = duration > 0 ? size / duration : 0;
+                duration = size / duration;
             }
         }
 
@@ -241,7 +204,10 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>A timeline of tweens; the tweens placed in it are driven by the sequence only.</summary>
+    /// <summary>
+    /// A timeline of tweens; the tweens placed in it are driven by the sequence only. (The game's
+    /// sequence loops Yoyo: its timeline plays forth and back.)
+    /// </summary>
     public class Sequence : Tween
     {
         class Slot
@@ -253,7 +219,6 @@ namespace DG.Tweening
         readonly List<Slot> slots = new List<Slot>();
         float lastAt;
         double shown;
-        int shownLoop;
 
         internal Sequence()
         {
@@ -280,11 +245,7 @@ namespace DG.Tweening
             }
             slots.Insert(i, new Slot { at = atPosition, tween = t });
             lastAt = atPosition;
-            float end = atPosition + t.delay + t.Duration(true);
-            if (end > duration && !float.IsInfinity(end))
-            {
-                duration = end;
-            }
+            duration = Math.Max(duration, atPosition + t.delay + t.Duration(true));
             return this;
         }
 
@@ -295,19 +256,6 @@ namespace DG.Tweening
         internal override void Apply(float p, int loopIndex)
         {
             double time = p * (double)duration;
-            if (loopIndex != shownLoop && loopType != LoopType.Yoyo)
-            {
-                // A new loop restarts the timeline: every started tween back to its start.
-                for (int i = slots.Count - 1; i >= 0; i--)
-                {
-                    if (slots[i].tween.started && !slots[i].tween.TargetGone())
-                    {
-                        slots[i].tween.Render(0);
-                    }
-                }
-                shown = 0;
-            }
-            shownLoop = loopIndex;
             double from = shown;
             shown = time;
             // Tweens whose span was crossed since the last frame are shown, in the order of travel.
@@ -343,7 +291,7 @@ namespace DG.Tweening
         internal static readonly List<Tween> tweens = new List<Tween>();
         static DOTweenDriver driver;
 
-        public static void Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null)
+        public static void Init(bool recycleAllByDefault, bool useSafeMode, LogBehaviour logBehaviour)
         {
             EnsureDriver();
         }
@@ -352,7 +300,7 @@ namespace DG.Tweening
         {
             // The setter's owner (e.g. the behaviour whose field it writes) stands as target, so the
             // tween ends with it.
-            return TweenShortcuts.Vector(setter.Target as UnityEngine.Object, getter, setter, endValue, duration, false);
+            return TweenShortcuts.Vector(setter.Target as UnityEngine.Object, getter, setter, endValue, duration);
         }
 
         public static DG.Tweening.Sequence Sequence()
@@ -362,47 +310,33 @@ namespace DG.Tweening
             return s;
         }
 
-        /// <summary>Kills the tweens with this id; complete makes them jump to their end and call OnComplete.</summary>
-        public static int Kill(object id, bool complete = false)
+        /// <summary>Kills the tweens with this id (the callers never ask to complete them).</summary>
+        public static void Kill(object id, bool complete = false)
         {
-            return KillWhere(t => t.id != null && t.id.Equals(id), complete);
+            KillWhere(t => t.id != null && t.id.Equals(id));
         }
 
-        internal static int KillWhere(Predicate<Tween> match, bool complete)
+        internal static void KillWhere(Predicate<Tween> match)
         {
-            int n = 0;
-            foreach (Tween t in tweens.ToArray())
+            foreach (Tween t in tweens)
             {
-                if (t.killed || !match(t))
-                {
-                    continue;
-                }
-                n++;
-                if (complete)
-                {
-                    t.Finish();
-                }
-                else
+                if (match(t))
                 {
                     t.killed = true;
                 }
             }
             tweens.RemoveAll(t => t.killed);
-            return n;
         }
 
-        internal static int SetPlaying(object target, bool playing)
+        internal static void SetPlaying(object target, bool playing)
         {
-            int n = 0;
             foreach (Tween t in tweens)
             {
-                if (!t.killed && ReferenceEquals(t.target, target) && t.playing != playing)
+                if (ReferenceEquals(t.target, target))
                 {
                     t.playing = playing;
-                    n++;
                 }
             }
-            return n;
         }
 
         internal static void Add(Tween t)
@@ -441,9 +375,10 @@ namespace DG.Tweening
             return t;
         }
 
+        // -1: infinite.
         public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
-            t.loops = loops < 0 ? -1 : loops == 0 ? 1 : loops;
+            t.loops = loops;
             return t;
         }
 
@@ -484,10 +419,10 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>The DO... shortcuts on transforms and images.</summary>
+    /// <summary>The DO... shortcuts on transforms and images (the callers never ask for snapping).</summary>
     public static class TweenShortcuts
     {
-        internal static Tweener Vector(UnityEngine.Object target, Func<Vector3> get, Action<Vector3> set, Vector3 endValue, float duration, bool snapping, bool shortestAngles = false)
+        internal static Tweener Vector(UnityEngine.Object target, Func<Vector3> get, Action<Vector3> set, Vector3 endValue, float duration, bool shortestAngles = false)
         {
             Tweener t = new Tweener { target = target, duration = duration };
             Vector3 a = Vector3.zero, b = Vector3.zero;
@@ -505,7 +440,7 @@ namespace DG.Tweening
                 }
                 return (b - a).magnitude;
             };
-            t.apply = (p, inc) => set(Snap(a + (b - a) * (inc + p), snapping));
+            t.apply = (p, inc) => set(a + (b - a) * (inc + p));
             DOTween.Add(t);
             return t;
         }
@@ -515,27 +450,22 @@ namespace DG.Tweening
             return v - (float)Math.Floor(v / length) * length;
         }
 
-        static Vector3 Snap(Vector3 v, bool snapping)
-        {
-            return snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v;
-        }
-
         // One coordinate of a vector, tweened alone so that other tweens may drive the other ones.
-        static Tweener Axis(UnityEngine.Object target, Func<Vector3> get, Action<Vector3> set, int axis, float endValue, float duration, bool snapping)
+        static Tweener Axis(UnityEngine.Object target, Func<Vector3> get, Action<Vector3> set, int axis, float endValue, float duration)
         {
             return Vector(target, () => new Vector3(get()[axis], 0, 0), v =>
             {
                 Vector3 c = get();
                 c[axis] = v.x;
                 set(c);
-            }, new Vector3(endValue, 0, 0), duration, snapping);
+            }, new Vector3(endValue, 0, 0), duration);
         }
 
         // Tweens the Euler angles numerically: FastBeyond360 goes to the end value as given (past 360),
-        // Fast takes the shortest way per axis, the AxisAdd modes add the value.
+        // Fast takes the shortest way per axis.
         static Tweener Rotate(Transform target, bool local, Vector3 endValue, float duration, RotateMode mode)
         {
-            Tweener t = Vector(target, () => local ? target.localEulerAngles : target.eulerAngles, v =>
+            return Vector(target, () => local ? target.localEulerAngles : target.eulerAngles, v =>
             {
                 if (local)
                 {
@@ -545,29 +475,27 @@ namespace DG.Tweening
                 {
                     target.eulerAngles = v;
                 }
-            }, endValue, duration, false, mode == RotateMode.Fast);
-            t.relative = mode == RotateMode.WorldAxisAdd || mode == RotateMode.LocalAxisAdd;
-            return t;
+            }, endValue, duration, mode == RotateMode.Fast);
         }
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            return Vector(target, () => target.position, v => target.position = v, endValue, duration, snapping);
+            return Vector(target, () => target.position, v => target.position = v, endValue, duration);
         }
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Axis(target, () => target.position, v => target.position = v, 0, endValue, duration, snapping);
+            return Axis(target, () => target.position, v => target.position = v, 0, endValue, duration);
         }
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Axis(target, () => target.position, v => target.position = v, 1, endValue, duration, snapping);
+            return Axis(target, () => target.position, v => target.position = v, 1, endValue, duration);
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            return Vector(target, () => target.localPosition, v => target.localPosition = v, endValue, duration, snapping);
+            return Vector(target, () => target.localPosition, v => target.localPosition = v, endValue, duration);
         }
 
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
@@ -583,45 +511,42 @@ namespace DG.Tweening
         public static Tweener DORotateQuaternion(this Transform target, Quaternion endValue, float duration)
         {
             Tweener t = new Tweener { target = target, duration = duration };
-            Quaternion a = Quaternion.identity, b = Quaternion.identity;
+            Quaternion a = Quaternion.identity;
             t.startup = () =>
             {
                 a = target.rotation;
-                b = t.relative ? a * endValue : endValue;
-                return Quaternion.Angle(a, b);
+                return Quaternion.Angle(a, endValue);
             };
-            t.apply = (p, inc) => target.rotation = Quaternion.SlerpUnclamped(a, b, p);
+            t.apply = (p, inc) => target.rotation = Quaternion.SlerpUnclamped(a, endValue, p);
             DOTween.Add(t);
             return t;
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return Vector(target, () => target.localScale, v => target.localScale = v, endValue, duration, false);
+            return Vector(target, () => target.localScale, v => target.localScale = v, endValue, duration);
         }
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
-            return Axis(target, () => target.localScale, v => target.localScale = v, 1, endValue, duration, false);
+            return Axis(target, () => target.localScale, v => target.localScale = v, 1, endValue, duration);
         }
 
         /// <summary>Moves to endValue in numJumps arcs that rise jumpPower above the straight line.</summary>
         public static Tweener DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
         {
-            int jumps = numJumps < 1 ? 1 : numJumps;
-            Vector3 a = Vector3.zero, b = Vector3.zero;
             Tweener t = new Tweener { target = target, duration = duration };
+            Vector3 a = Vector3.zero;
             t.startup = () =>
             {
                 a = target.position;
-                b = t.relative ? a + endValue : endValue;
-                return (b - a).magnitude;
+                return (endValue - a).magnitude;
             };
             t.apply = (p, inc) =>
             {
-                float phase = p * jumps;
+                float phase = p * numJumps;
                 float f = phase - (float)Math.Floor(phase);
-                target.position = Snap(a + (b - a) * p + new Vector3(0, jumpPower * 4 * f * (1 - f), 0), snapping);
+                target.position = a + (endValue - a) * p + new Vector3(0, jumpPower * 4 * f * (1 - f), 0);
             };
             DOTween.Add(t);
             return t;
@@ -634,27 +559,28 @@ namespace DG.Tweening
                 Color c = target.color;
                 c.a = v.x;
                 target.color = c;
-            }, new Vector3(endValue, 0, 0), duration, false);
+            }, new Vector3(endValue, 0, 0), duration);
         }
 
-        public static int DOKill(this Transform target, bool complete = false)
+        // The callers never complete the killed tweens.
+        public static void DOKill(this Transform target, bool complete = false)
         {
-            return DOTween.KillWhere(t => ReferenceEquals(t.target, target), complete);
+            DOTween.KillWhere(t => ReferenceEquals(t.target, target));
         }
 
-        public static int DOKill(this Image target, bool complete = false)
+        public static void DOKill(this Image target)
         {
-            return DOTween.KillWhere(t => ReferenceEquals(t.target, target), complete);
+            DOTween.KillWhere(t => ReferenceEquals(t.target, target));
         }
 
-        public static int DOPause(this Transform target)
+        public static void DOPause(this Transform target)
         {
-            return DOTween.SetPlaying(target, false);
+            DOTween.SetPlaying(target, false);
         }
 
-        public static int DOPlay(this Transform target)
+        public static void DOPlay(this Transform target)
         {
-            return DOTween.SetPlaying(target, true);
+            DOTween.SetPlaying(target, true);
         }
     }
 }

@@ -7,8 +7,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -17,36 +17,23 @@ namespace UnityEngine
         static int nextId;
         internal readonly int id = ++nextId;
         internal bool destroyed;
-        internal bool dying;
-        string objName = "";
 
-        public virtual string name
+        public virtual string name { get; set; } = "";
+
+        static bool Dead(Object o)
         {
-            get { return objName; }
-            set { objName = value; }
+            return o is null || o.destroyed;
         }
 
         public static implicit operator bool(Object o)
         {
-            return !(o is null) && !o.destroyed;
+            return !Dead(o);
         }
 
+        // A destroyed object equals null.
         public static bool operator ==(Object a, Object b)
         {
-            bool aNull = a is null, bNull = b is null;
-            if (aNull && bNull)
-            {
-                return true;
-            }
-            if (bNull)
-            {
-                return a.destroyed;
-            }
-            if (aNull)
-            {
-                return b.destroyed;
-            }
-            return ReferenceEquals(a, b);
+            return a is null || b is null ? Dead(a) && Dead(b) : ReferenceEquals(a, b);
         }
 
         public static bool operator !=(Object a, Object b)
@@ -64,67 +51,21 @@ namespace UnityEngine
             return id;
         }
 
-        public override string ToString()
+        public static GameObject Instantiate(GameObject original)
         {
-            return destroyed ? "null" : name + " (" + GetType().FullName + ")";
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Instantiate((Object)original);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            if (!original)
-            {
-                throw new ArgumentException("The Object you want to instantiate is null.");
-            }
             return Engine.Clone(original);
         }
 
         // Destroyed at the end of the current frame (or of the next Step when called between frames).
-        public static void Destroy(Object obj)
-        {
-            Engine.QueueDestroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(GameObject obj, float t = 0f)
         {
             Engine.QueueDestroy(obj, t);
         }
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject;
-            if (target is Component c)
-            {
-                go = c.go;
-            }
-            if (!(go is null))
-            {
-                go.Root().keepOnLoad = true;
-            }
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> found = new List<T>();
-            foreach (GameObject go in Engine.objects)
-            {
-                if (go.destroyed || go.isPrefab || !go.activeInHierarchy)
-                {
-                    continue;
-                }
-                foreach (Component c in go.components)
-                {
-                    if (!c.destroyed && c is T t)
-                    {
-                        found.Add(t);
-                    }
-                }
-            }
-            return found.ToArray();
+            GameObject go = target as GameObject ?? ((Component)target).go;
+            go.Root().keepOnLoad = true;
         }
     }
 
@@ -135,6 +76,7 @@ namespace UnityEngine
         internal bool activeFlag = true;
         internal bool isPrefab;
         internal bool keepOnLoad;
+        internal bool dying;
 
         public string tag = "Untagged";
         public int layer;
@@ -209,18 +151,11 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
-            if (componentType == typeof(Transform))
-            {
-                return tr;
-            }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
+                if (GetComponent(req.m_Type0) is null)
                 {
-                    if (t != null && GetComponent(t) is null)
-                    {
-                        AddComponent(t);
-                    }
+                    AddComponent(req.m_Type0);
                 }
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);
@@ -268,72 +203,6 @@ namespace UnityEngine
             }
             return found.ToArray();
         }
-
-        // Depth first from this object, active objects only.
-        public T GetComponentInChildren<T>()
-        {
-            if (!activeInHierarchy)
-            {
-                return default(T);
-            }
-            T own = GetComponent<T>();
-            if (own != null)
-            {
-                return own;
-            }
-            foreach (Transform child in tr.children)
-            {
-                if (!child.destroyed && child.go.activeFlag)
-                {
-                    T found = child.go.GetComponentInChildren<T>();
-                    if (found != null)
-                    {
-                        return found;
-                    }
-                }
-            }
-            return default(T);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            Engine.Send(this, methodName, false, null);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            Engine.Send(this, methodName, true, value);
-        }
-
-        // By name, or by path "A/B/C" from a root; active, non-prefab objects only.
-        public static GameObject Find(string name)
-        {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.Trim('/').Split('/');
-                foreach (GameObject go in Engine.objects)
-                {
-                    if (go.destroyed || go.isPrefab || !(go.tr.parentT is null) || !go.activeFlag || go.name != parts[0])
-                    {
-                        continue;
-                    }
-                    Transform t = parts.Length == 1 ? go.tr : go.tr.Find(string.Join("/", parts, 1, parts.Length - 1));
-                    if (!(t is null) && t.go.activeInHierarchy)
-                    {
-                        return t.go;
-                    }
-                }
-                return null;
-            }
-            foreach (GameObject go in Engine.objects)
-            {
-                if (!go.destroyed && !go.isPrefab && go.name == name && go.activeInHierarchy)
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
     }
 
     public class Component : Object
@@ -359,37 +228,11 @@ namespace UnityEngine
         public override string name
         {
             get { return go.name; }
-            set { go.name = value; }
         }
 
         public T GetComponent<T>()
         {
             return go.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return go.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return go.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return go.GetComponentInChildren<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            Engine.Send(go, methodName, false, null);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            Engine.Send(go, methodName, true, value);
         }
     }
 
@@ -430,46 +273,14 @@ namespace UnityEngine
             return false;
         }
 
-        public void CancelInvoke()
-        {
-            foreach (Engine.InvokeRec r in Engine.invokes)
-            {
-                if (ReferenceEquals(r.owner, this))
-                {
-                    r.dead = true;
-                }
-            }
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            foreach (Engine.InvokeRec r in Engine.invokes)
-            {
-                if (ReferenceEquals(r.owner, this) && r.name == methodName)
-                {
-                    r.dead = true;
-                }
-            }
-        }
-
-        // Runs to the first yield at once; then yield null resumes next frame, WaitForSeconds after
-        // that much time, a Coroutine when it has finished, an IEnumerator runs nested.
+        // Runs to the first yield at once; then WaitForSeconds resumes after that much time, anything
+        // else next frame.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            if (!go.activeInHierarchy)
-            {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
-                return null;
-            }
             Coroutine co = new Coroutine(this, routine);
             Engine.coroutines.Add(co);
             Engine.Advance(co);
             return co;
-        }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this);
         }
 
         public static void print(object message)
@@ -486,11 +297,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -500,19 +307,18 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal readonly IEnumerator routine;
         internal double wakeAt;
         internal int frame;
-        internal Coroutine waitFor;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            stack.Push(routine);
+            this.routine = routine;
         }
     }
 
@@ -521,80 +327,45 @@ namespace UnityEngine
         public int fingerId;
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0;
-        public Type m_Type1;
 
         public RequireComponent(Type requiredComponent)
         {
             m_Type0 = requiredComponent;
         }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-        }
     }
 
-    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
     public sealed class CreateAssetMenuAttribute : Attribute
     {
         public string fileName { get; set; }
         public string menuName { get; set; }
-        public int order { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute
     {
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
     }
 
     public static class Time
     {
-        public static int frameCount
-        {
-            get { return Engine.frame; }
-        }
-
-        public static float time
-        {
-            get { return (float)Engine.now; }
-        }
-
-        public static float deltaTime
-        {
-            get { return 1f / 60f; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return (float)Engine.now; }
-        }
+        public static int frameCount { get { return Engine.frame; } }
+        public static float deltaTime { get { return 1f / 60f; } }
+        public static float realtimeSinceStartup { get { return (float)Engine.now; } }
     }
 
+    // The host holds the pointer (mouse button 0); there are no touches.
     public static class Input
     {
         public static bool pointerHeld;
 
         public static Vector3 mousePosition { get; set; }
-
-        public static int touchCount
-        {
-            get { return 0; }
-        }
-
-        public static Touch[] touches
-        {
-            get { return new Touch[0]; }
-        }
+        public static int touchCount { get { return 0; } }
+        public static Touch[] touches { get { return new Touch[0]; } }
 
         public static bool GetMouseButton(int button)
         {
@@ -678,30 +449,6 @@ namespace UnityEngine
             return children[index];
         }
 
-        // A direct child by name, or a path "a/b" down from here.
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform c in t.children)
-                {
-                    if (!c.destroyed && c.go.name == part)
-                    {
-                        next = c;
-                        break;
-                    }
-                }
-                if (next is null)
-                {
-                    return null;
-                }
-                t = next;
-            }
-            return t;
-        }
-
         public Vector3 localPosition
         {
             get { return localPos; }
@@ -780,16 +527,6 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value, Vector3.up); }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 local = localPos + localRot * Vector3.Scale(localScl, p);
@@ -830,29 +567,10 @@ namespace UnityEngine
         public bool allowMSAA = true;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 
-        // The first live enabled camera tagged MainCamera, else the first live camera.
+        // The first live enabled camera tagged MainCamera.
         public static Camera main
         {
-            get
-            {
-                Camera first = null;
-                foreach (Camera c in Engine.cameras)
-                {
-                    if (c.destroyed || c.go.isPrefab)
-                    {
-                        continue;
-                    }
-                    if (c.m_Enabled && c.go.tag == "MainCamera")
-                    {
-                        return c;
-                    }
-                    if (first is null)
-                    {
-                        first = c;
-                    }
-                }
-                return first;
-            }
+            get { return Engine.cameras.Find(c => !c.destroyed && c.m_Enabled && c.go.tag == "MainCamera"); }
         }
     }
 
@@ -895,12 +613,6 @@ namespace UnityEngine
     {
         [SerializeField] Mesh m_Mesh;
 
-        public Mesh mesh
-        {
-            get { return m_Mesh; }
-            set { m_Mesh = value; }
-        }
-
         public Mesh sharedMesh
         {
             get { return m_Mesh; }
@@ -911,7 +623,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [SerializeField] Material m_Material;
-        [SerializeField] bool m_Enabled = true;
 
         public Material material
         {
@@ -924,12 +635,6 @@ namespace UnityEngine
             get { return m_Material; }
             set { m_Material = value; }
         }
-
-        public bool enabled
-        {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
-        }
     }
 
     public class MeshRenderer : Renderer
@@ -938,9 +643,6 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        public void Clear()
-        {
-        }
     }
 
     public class Light : Behaviour
@@ -1016,7 +718,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         [SerializeField] bool m_Enabled = true;
-        public bool isTrigger;
 
         public bool enabled
         {
@@ -1028,19 +729,15 @@ namespace UnityEngine
     public class SphereCollider : Collider
     {
         public float radius = 0.5f;
-        public Vector3 center;
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
-        public Vector3 center;
     }
 
     public class Rigidbody : Component
     {
-        public bool isKinematic;
-        public bool useGravity = true;
     }
 
     // The host's side: scene loading, prefabs and the frame loop; plus the engine's bookkeeping.
@@ -1152,17 +849,13 @@ namespace UnityEngine
         // Awake (once), then OnEnable if enabled and active.
         internal static void Activate(MonoBehaviour b)
         {
-            if (b.destroyed)
-            {
-                return;
-            }
             if (!b.awoken)
             {
                 b.awoken = true;
                 pendingStart.Add(b);
                 Call(b, b.msgs.Awake, null);
             }
-            if (!b.destroyed && b.m_Enabled && !b.onEnabled && b.go.activeInHierarchy)
+            if (b.m_Enabled && !b.onEnabled && b.go.activeInHierarchy)
             {
                 b.onEnabled = true;
                 Call(b, b.msgs.OnEnable, null);
@@ -1323,20 +1016,15 @@ namespace UnityEngine
         }
 
         // Calls a script method; an exception is logged and the frame goes on, as in the engine.
-        internal static object Call(object target, MethodInfo m, object[] args)
+        internal static void Call(object target, MethodInfo m, object[] args)
         {
-            if (m == null)
-            {
-                return null;
-            }
             try
             {
-                return m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
+                m?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
             }
             catch (Exception e)
             {
                 LogException(e, m);
-                return null;
             }
         }
 
@@ -1345,30 +1033,6 @@ namespace UnityEngine
             string where = m == null ? "" : " (in " + m.DeclaringType.Name + "." + m.Name + ")";
             Console.Out.WriteLine(e.GetType().Name + ": " + e.Message + where);
             Console.Error.WriteLine(e);
-        }
-
-        internal static void Send(GameObject go, string methodName, bool hasArg, object value)
-        {
-            bool any = false;
-            foreach (Component c in go.components.ToArray())
-            {
-                if (!(c is MonoBehaviour mb) || mb.destroyed)
-                {
-                    continue;
-                }
-                MethodInfo m = hasArg ? FindMethod(mb.GetType(), methodName, 1) : null;
-                object[] args = m != null ? new[] { value } : null;
-                m = m ?? FindMethod(mb.GetType(), methodName, 0);
-                if (m != null)
-                {
-                    any = true;
-                    Call(mb, m, args);
-                }
-            }
-            if (!any)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
         }
 
         // ---- Invoke ----
@@ -1380,11 +1044,8 @@ namespace UnityEngine
             public MethodInfo method;
             public double due;
             public int frame;
-            public long order;
             public bool dead;
         }
-
-        static long invokeOrder;
 
         internal static void AddInvoke(MonoBehaviour owner, string name, float delay)
         {
@@ -1394,30 +1055,14 @@ namespace UnityEngine
                 Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + name + " couldn't be called.");
                 return;
             }
-            invokes.Add(new InvokeRec { owner = owner, name = name, method = m, due = now + delay, frame = frame, order = ++invokeOrder });
+            invokes.Add(new InvokeRec { owner = owner, name = name, method = m, due = now + delay, frame = frame });
         }
 
+        // The due ones (not asked for this frame) by time, those due at once in the order asked.
         static void InvokePhase()
         {
-            List<InvokeRec> due = null;
-            foreach (InvokeRec r in invokes)
+            foreach (InvokeRec r in invokes.Where(r => r.frame < frame && r.due <= now + Eps).OrderBy(r => r.due).ToList())
             {
-                if (!r.dead && !r.owner.destroyed && r.frame < frame && r.due <= now + Eps)
-                {
-                    (due ??= new List<InvokeRec>()).Add(r);
-                }
-            }
-            if (due == null)
-            {
-                return;
-            }
-            due.Sort((a, b) => a.due != b.due ? a.due.CompareTo(b.due) : a.order.CompareTo(b.order));
-            foreach (InvokeRec r in due)
-            {
-                if (r.dead || r.owner.destroyed)
-                {
-                    continue;
-                }
                 r.dead = true;
                 Call(r.owner, r.method, null);
             }
@@ -1428,58 +1073,20 @@ namespace UnityEngine
 
         internal static void Advance(Coroutine co)
         {
-            while (true)
+            try
             {
-                if (co.done || co.owner.destroyed)
+                if (!co.routine.MoveNext())
                 {
                     co.done = true;
-                    return;
                 }
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    LogException(e, null);
-                    co.done = true;
-                    return;
-                }
-                if (co.done)
-                {
-                    return;
-                }
-                if (!more)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0)
-                    {
-                        co.done = true;
-                        return;
-                    }
-                    continue;
-                }
-                object y = top.Current;
-                co.frame = frame;
-                co.wakeAt = 0;
-                co.waitFor = null;
-                if (y is IEnumerator nested)
-                {
-                    co.stack.Push(nested);
-                    continue;
-                }
-                if (y is WaitForSeconds w)
-                {
-                    co.wakeAt = now + w.seconds;
-                }
-                else if (y is Coroutine other)
-                {
-                    co.waitFor = other;
-                }
-                return;
             }
+            catch (Exception e)
+            {
+                LogException(e, null);
+                co.done = true;
+            }
+            co.frame = frame;
+            co.wakeAt = !co.done && co.routine.Current is WaitForSeconds w ? now + w.seconds : 0;
         }
 
         internal static void StopCoroutines(MonoBehaviour owner)
@@ -1501,8 +1108,7 @@ namespace UnityEngine
             }
             foreach (Coroutine co in coroutines.ToArray())
             {
-                if (!co.done && !co.owner.destroyed && co.frame < frame && co.wakeAt <= now + Eps
-                    && (co.waitFor == null || co.waitFor.done))
+                if (!co.done && !co.owner.destroyed && co.frame < frame && co.wakeAt <= now + Eps)
                 {
                     Advance(co);
                 }
@@ -1528,16 +1134,13 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (!b.m_Enabled || b.dying || b.go.dying || b.go.isPrefab || !b.go.activeInHierarchy)
+                if (!b.m_Enabled || b.go.dying || b.go.isPrefab || !b.go.activeInHierarchy)
                 {
                     keep.Add(b);
                     continue;
                 }
                 b.started = true;
-                if (Call(b, b.msgs.Start, null) is IEnumerator routine)
-                {
-                    b.StartCoroutine(routine);
-                }
+                Call(b, b.msgs.Start, null);
             }
             pendingStart.AddRange(keep);
         }
@@ -1549,14 +1152,11 @@ namespace UnityEngine
             {
                 MonoBehaviour b = behaviours[i];
                 MethodInfo m = b.msgs.Update;
-                if (m == null || b.destroyed || !b.started || !b.m_Enabled || b.dying || b.go.dying || !b.go.activeInHierarchy)
+                if (m == null || b.destroyed || !b.started || !b.m_Enabled || b.go.dying || !b.go.activeInHierarchy)
                 {
                     continue;
                 }
-                if (b.updateCall == null)
-                {
-                    b.updateCall = m.ReturnType == typeof(void) ? (Action)Delegate.CreateDelegate(typeof(Action), b, m) : () => Call(b, m, null);
-                }
+                b.updateCall ??= (Action)Delegate.CreateDelegate(typeof(Action), b, m);
                 try
                 {
                     b.updateCall();
@@ -1587,8 +1187,9 @@ namespace UnityEngine
         static readonly List<(int, int)> entered = new List<(int, int)>();
         static int physicsPass;
 
-        // Sphere colliders with a rigidbody (on them or above) against every other collider, pairs
-        // found by sweeping along x; OnTriggerEnter goes both ways when a pair starts to overlap.
+        // Sphere colliders with a rigidbody (on them or above) against every other collider (sphere or
+        // box), pairs found by sweeping along x; OnTriggerEnter goes both ways when a pair starts to
+        // overlap.
         static void PhysicsPhase()
         {
             physicsPass++;
@@ -1615,35 +1216,24 @@ namespace UnityEngine
                 }
                 Transform t = c.go.tr;
                 World(t);
-                Shape s = new Shape { col = c, body = BodyOf(t) };
                 float[] m = t.world;
+                // The collider's centre is the object's origin.
+                Shape s = new Shape { col = c, body = BodyOf(t), x = m[3], y = m[7], z = m[11] };
                 if (c is SphereCollider sc)
                 {
-                    Vector3 p = sc.center;
                     s.sphere = true;
                     s.moving = !(s.body is null);
-                    s.x = m[0] * p.x + m[1] * p.y + m[2] * p.z + m[3];
-                    s.y = m[4] * p.x + m[5] * p.y + m[6] * p.z + m[7];
-                    s.z = m[8] * p.x + m[9] * p.y + m[10] * p.z + m[11];
                     s.radius = sc.radius * Math.Max(Math.Abs(t.worldScale.x), Math.Max(Math.Abs(t.worldScale.y), Math.Abs(t.worldScale.z)));
                     s.reach = s.radius;
                 }
-                else if (c is BoxCollider bc)
+                else
                 {
-                    Vector3 p = bc.center, size = bc.size, ls = t.worldScale;
-                    Quaternion r = t.worldRot;
-                    s.x = m[0] * p.x + m[1] * p.y + m[2] * p.z + m[3];
-                    s.y = m[4] * p.x + m[5] * p.y + m[6] * p.z + m[7];
-                    s.z = m[8] * p.x + m[9] * p.y + m[10] * p.z + m[11];
+                    Vector3 size = ((BoxCollider)c).size, ls = t.worldScale;
                     s.hx = Math.Abs(size.x * ls.x) * 0.5f;
                     s.hy = Math.Abs(size.y * ls.y) * 0.5f;
                     s.hz = Math.Abs(size.z * ls.z) * 0.5f;
                     s.reach = (float)Math.Sqrt(s.hx * s.hx + s.hy * s.hy + s.hz * s.hz);
-                    Rotation(r, out s.ux, out s.vx, out s.wx, out s.uy, out s.vy, out s.wy, out s.uz, out s.vz, out s.wz);
-                }
-                else
-                {
-                    continue;
+                    Rotation(t.worldRot, out s.ux, out s.vx, out s.wx, out s.uy, out s.vy, out s.wy, out s.uz, out s.vz, out s.wz);
                 }
                 if (count == shapes.Length)
                 {
@@ -1815,8 +1405,7 @@ namespace UnityEngine
             object[] args = { other };
             foreach (Component c in go.components.ToArray())
             {
-                if (c is MonoBehaviour mb && !mb.destroyed && mb.msgs.OnTriggerEnter != null
-                    && mb.msgs.OnTriggerEnter.GetParameters()[0].ParameterType.IsInstanceOfType(other))
+                if (c is MonoBehaviour mb && !mb.destroyed)
                 {
                     Call(mb, mb.msgs.OnTriggerEnter, args);
                 }
@@ -1827,11 +1416,11 @@ namespace UnityEngine
 
         sealed class DestroyRec
         {
-            public Object obj;
+            public GameObject obj;
             public double due;
         }
 
-        internal static void QueueDestroy(Object obj, float t)
+        internal static void QueueDestroy(GameObject obj, float t)
         {
             if (!obj)
             {
@@ -1839,18 +1428,11 @@ namespace UnityEngine
             }
             if (t <= 0f)
             {
-                if (obj is GameObject go)
+                List<GameObject> list = new List<GameObject>();
+                CollectAll(obj, list);
+                foreach (GameObject g in list)
                 {
-                    List<GameObject> list = new List<GameObject>();
-                    CollectAll(go, list);
-                    foreach (GameObject g in list)
-                    {
-                        g.dying = true;
-                    }
-                }
-                else
-                {
-                    obj.dying = true;
+                    g.dying = true;
                 }
             }
             destroyQueue.Add(new DestroyRec { obj = obj, due = now + Math.Max(t, 0f) });
@@ -1868,48 +1450,8 @@ namespace UnityEngine
                 destroyQueue.RemoveAll(r => r.due <= now + Eps);
                 foreach (DestroyRec r in due)
                 {
-                    DestroyNow(r.obj);
+                    DestroyGameObject(r.obj);
                 }
-            }
-        }
-
-        static void DestroyNow(Object obj)
-        {
-            if (obj.destroyed)
-            {
-                return;
-            }
-            if (obj is GameObject go)
-            {
-                DestroyGameObject(go);
-            }
-            else if (obj is Transform)
-            {
-                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-            }
-            else if (obj is Component c)
-            {
-                if (c is MonoBehaviour mb)
-                {
-                    StopCoroutines(mb);
-                    if (mb.onEnabled)
-                    {
-                        mb.onEnabled = false;
-                        Call(mb, mb.msgs.OnDisable, null);
-                    }
-                    if (mb.awoken)
-                    {
-                        Call(mb, mb.msgs.OnDestroy, null);
-                    }
-                }
-                c.destroyed = true;
-                c.go.components.Remove(c);
-                anyDestroyed = true;
-                structureVersion++;
-            }
-            else
-            {
-                obj.destroyed = true;
             }
         }
 
@@ -1980,48 +1522,39 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object Clone(Object original)
+        internal static GameObject Clone(GameObject src)
         {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            if (original is GameObject || original is Component)
+            List<(Component, Component)> pairs = new List<(Component, Component)>();
+            GameObject root = CloneObject(src, null, map, pairs);
+            root.name = src.name + "(Clone)";
+            root.tr.localPos = src.tr.position;
+            root.tr.localRot = src.tr.rotation;
+            root.tr.localScl = src.tr.localScl;
+            if (!(src.tr.parentT is null))
             {
-                GameObject src = original as GameObject ?? ((Component)original).go;
-                List<(Component, Component)> pairs = new List<(Component, Component)>();
-                GameObject root = CloneObject(src, null, map, pairs);
-                root.name = src.name + "(Clone)";
-                root.tr.localPos = src.tr.position;
-                root.tr.localRot = src.tr.rotation;
-                root.tr.localScl = src.tr.localScl;
-                if (!(src.tr.parentT is null))
+                root.tr.hasLocalHint = false;
+            }
+            foreach ((Component from, Component to) in pairs)
+            {
+                CopyFields(from, to, map);
+            }
+            if (!Loading)
+            {
+                List<GameObject> list = new List<GameObject>();
+                CollectActive(root, list);
+                foreach (GameObject g in list)
                 {
-                    root.tr.hasLocalHint = false;
-                }
-                foreach ((Component from, Component to) in pairs)
-                {
-                    CopyFields(from, to, map);
-                }
-                if (!Loading)
-                {
-                    List<GameObject> list = new List<GameObject>();
-                    CollectActive(root, list);
-                    foreach (GameObject g in list)
+                    foreach (Component c in g.components.ToArray())
                     {
-                        foreach (Component c in g.components.ToArray())
+                        if (c is MonoBehaviour mb && !mb.awoken && g.activeInHierarchy)
                         {
-                            if (c is MonoBehaviour mb && !mb.awoken && g.activeInHierarchy)
-                            {
-                                Activate(mb);
-                            }
+                            Activate(mb);
                         }
                     }
                 }
-                return map[original];
             }
-            // Materials, meshes, scriptable objects...: a new instance with the serialized fields.
-            Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-            CopyFields(original, copy, map);
-            copy.name = original.name + "(Clone)";
-            return copy;
+            return root;
         }
 
         static GameObject CloneObject(GameObject src, Transform parent, Dictionary<Object, Object> map, List<(Component, Component)> pairs)
@@ -2041,7 +1574,7 @@ namespace UnityEngine
             }
             foreach (Component c in src.components)
             {
-                if (c is Transform || c.destroyed)
+                if (c is Transform)
                 {
                     continue;
                 }
@@ -2052,10 +1585,7 @@ namespace UnityEngine
             }
             foreach (Transform child in src.tr.children)
             {
-                if (!child.destroyed)
-                {
-                    CloneObject(child.go, g.tr, map, pairs);
-                }
+                CloneObject(child.go, g.tr, map, pairs);
             }
             return g;
         }
@@ -2126,53 +1656,45 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in FieldsOf(from.GetType(), false))
             {
-                f.SetValue(to, CopyValue(f.GetValue(from), map, 0));
+                f.SetValue(to, CopyValue(f.GetValue(from), map));
             }
         }
 
-        static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
+        // Objects of the clone map to their copies, other objects stay shared; arrays, lists and
+        // [Serializable] classes are copied deeply.
+        static object CopyValue(object v, Dictionary<Object, Object> map)
         {
-            if (v is null)
+            if (v is null || v is string || v.GetType().IsValueType)
             {
-                return null;
+                return v;
             }
             if (v is Object uo)
             {
                 return map.TryGetValue(uo, out Object mapped) ? mapped : uo;
             }
             Type t = v.GetType();
-            if (t.IsValueType || v is string)
-            {
-                return v;
-            }
             if (v is Array arr)
             {
                 Array copy = Array.CreateInstance(t.GetElementType(), arr.Length);
                 for (int i = 0; i < arr.Length; i++)
                 {
-                    copy.SetValue(CopyValue(arr.GetValue(i), map, depth), i);
+                    copy.SetValue(CopyValue(arr.GetValue(i), map), i);
                 }
                 return copy;
             }
-            if (v is IList list && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            if (v is IList list)
             {
                 IList copy = (IList)Activator.CreateInstance(t);
                 foreach (object e in list)
                 {
-                    copy.Add(CopyValue(e, map, depth));
+                    copy.Add(CopyValue(e, map));
                 }
                 return copy;
             }
-            if (depth >= 10 || !IsCopyable(t))
-            {
-                return null;
-            }
-            object obj = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                ? Activator.CreateInstance(t, true)
-                : RuntimeHelpers.GetUninitializedObject(t);
+            object obj = Activator.CreateInstance(t, true);
             foreach (FieldInfo f in FieldsOf(t, true))
             {
-                f.SetValue(obj, CopyValue(f.GetValue(v), map, depth + 1));
+                f.SetValue(obj, CopyValue(f.GetValue(v), map));
             }
             return obj;
         }

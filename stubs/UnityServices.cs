@@ -11,14 +11,8 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor,
-        OSXPlayer,
-        WindowsPlayer,
-        WindowsEditor,
-        IPhonePlayer,
         Android,
         LinuxPlayer,
-        LinuxEditor,
     }
 
     public static class Application
@@ -36,18 +30,11 @@ namespace UnityEngine
         }
     }
 
+    // Nothing is drawn, so the level changes nothing.
     public static class QualitySettings
     {
-        static int level = 2;
-
         public static void SetQualityLevel(int index, bool applyExpensiveChanges)
         {
-            level = index;
-        }
-
-        public static int GetQualityLevel()
-        {
-            return level;
         }
     }
 
@@ -63,25 +50,20 @@ namespace UnityEngine
             Console.Out.WriteLine(message == null ? "Null" : message.ToString());
         }
 
-        public static void LogWarning(object message)
-        {
-            Log(message);
-        }
-
         public static void LogError(object message)
         {
             Log(message);
         }
     }
 
-    // Kept in a text file (one "kind<TAB>key<TAB>value" line each, kind i, f or s), whose path is the
+    // Kept in a text file (one "kind<TAB>key<TAB>value" line each, kind i or s), whose path is the
     // PLAYERPREFS_PATH environment variable or PlayerPrefs.txt; every change rewrites the file.
     public static class PlayerPrefs
     {
         static string loadedPath;
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        static readonly SortedDictionary<string, object> values = new SortedDictionary<string, object>(StringComparer.Ordinal);
 
-        static Dictionary<string, object> Values()
+        static SortedDictionary<string, object> Values()
         {
             string path = Environment.GetEnvironmentVariable("PLAYERPREFS_PATH");
             if (string.IsNullOrEmpty(path))
@@ -97,23 +79,8 @@ namespace UnityEngine
                     foreach (string line in File.ReadAllLines(path))
                     {
                         string[] parts = line.Split('\t');
-                        if (parts.Length != 3)
-                        {
-                            continue;
-                        }
-                        string key = Unescape(parts[1]), text = Unescape(parts[2]);
-                        if (parts[0] == "i" && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i))
-                        {
-                            values[key] = i;
-                        }
-                        else if (parts[0] == "f" && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float f))
-                        {
-                            values[key] = f;
-                        }
-                        else if (parts[0] == "s")
-                        {
-                            values[key] = text;
-                        }
+                        string text = Unescape(parts[2]);
+                        values[Unescape(parts[1])] = parts[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture) : text;
                     }
                 }
             }
@@ -122,15 +89,11 @@ namespace UnityEngine
 
         static void Write()
         {
-            List<string> keys = new List<string>(values.Keys);
-            keys.Sort(StringComparer.Ordinal);
             StringBuilder sb = new StringBuilder();
-            foreach (string key in keys)
+            foreach (KeyValuePair<string, object> pair in values)
             {
-                object v = values[key];
-                string kind = v is int ? "i" : v is float ? "f" : "s";
-                string text = v is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(v, CultureInfo.InvariantCulture);
-                sb.Append(kind).Append('\t').Append(Escape(key)).Append('\t').Append(Escape(text)).Append('\n');
+                string text = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
+                sb.Append(pair.Value is int ? "i" : "s").Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(text)).Append('\n');
             }
             string dir = Path.GetDirectoryName(Path.GetFullPath(loadedPath));
             Directory.CreateDirectory(dir);
@@ -176,16 +139,6 @@ namespace UnityEngine
             Set(key, value);
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values().TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, value);
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Values().TryGetValue(key, out object v) && v is string s ? s : defaultValue;
@@ -196,26 +149,9 @@ namespace UnityEngine
             Set(key, value ?? "");
         }
 
-        public static bool HasKey(string key)
-        {
-            return Values().ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values().Remove(key);
-            Write();
-        }
-
         public static void DeleteAll()
         {
             Values().Clear();
-            Write();
-        }
-
-        public static void Save()
-        {
-            Values();
             Write();
         }
     }
@@ -233,10 +169,7 @@ namespace UnityEngine
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
             Console.Out.WriteLine("Social.ReportScore " + score.ToString(CultureInfo.InvariantCulture) + " " + board);
-            if (callback != null)
-            {
-                callback(true);
-            }
+            callback(true);
         }
 
         public static void ShowLeaderboardUI()
@@ -255,39 +188,24 @@ namespace UnityEngine
     {
         readonly string className;
 
-        public AndroidJavaObject(string className, params object[] args)
+        public AndroidJavaObject(string className)
         {
             this.className = className;
         }
 
-        protected virtual string Kind
+        public void CallStatic(string methodName, params object[] args)
         {
-            get { return "AndroidJavaObject"; }
-        }
-
-        protected void Print(string how, string methodName, object[] args)
-        {
-            string line = Kind + " " + className + " " + how + " " + methodName;
-            if (args != null && args.Length > 0)
+            string line = GetType().Name + " " + className + " CallStatic " + methodName;
+            if (args.Length > 0)
             {
                 line += " " + string.Join(" ", Array.ConvertAll(args, a => Convert.ToString(a, CultureInfo.InvariantCulture)));
             }
             Console.Out.WriteLine(line);
         }
 
-        public void CallStatic(string methodName, params object[] args)
-        {
-            Print("CallStatic", methodName, args);
-        }
-
-        public void Call(string methodName, params object[] args)
-        {
-            Print("Call", methodName, args);
-        }
-
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            Print("CallStatic", methodName, args);
+            CallStatic(methodName, args);
             return default(T);
         }
 
@@ -300,11 +218,6 @@ namespace UnityEngine
     {
         public AndroidJavaClass(string className) : base(className)
         {
-        }
-
-        protected override string Kind
-        {
-            get { return "AndroidJavaClass"; }
         }
     }
 }
