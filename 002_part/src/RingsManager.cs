@@ -133,8 +133,9 @@ public class RingsManager : MonoBehaviour {
                     GameObject part = Instantiate(BorderPartPrefab);
                     part.transform.parent = ringObject.transform;
                     part.transform.localPosition = Vector3.zero;
-                    // Cell-sized steps with a 5 degree offset, e.g. cell 4 gives -45 degrees.
-                    part.transform.localEulerAngles = new Vector3(0, -gapCount * 10 - 5, 0);
+                    // Cell-sized steps with a 5 degree offset from the run's first cell, the one after
+                    // n1 (a run wrapping from 35 to 0 starts before gapCount), e.g. cell 4 gives -45 degrees.
+                    part.transform.localEulerAngles = new Vector3(0, -((n1 + 1) % 36) * 10 - 5, 0);
                     RingObject partScript = part.GetComponent<RingObject>();
                     partScript.baseObjects(_innerRadius, _innerRadius + .4f, _size);
 
