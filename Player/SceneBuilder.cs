@@ -395,6 +395,7 @@ public static class SceneBuilder
         balls.FireBallBtnImage = fireBallBtnImage;
         balls.PercentageText = percentage;
         fireBallBtnImage.GetComponent<Button>().onClick.AddPersistentListener(balls, "FireBtnClick");
+        fireBallBtnImage.GetComponent<Button>().onClick.AddPersistentListener(balls, "DeactivateFireBtn");
 
         GameObject tank = Make("Tank", null, typeof(TankAnimation)).At(0, -1.65f, 2);
         GameObject tankMesh = Shape("TankMesh", tank, playerMat);

@@ -196,7 +196,7 @@ public class StartAndMenuTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
         Assert.Equal("LEVEL 1", Text("HUD/Level"));
         string printed = Run("tap RateBtn", "tap LeaderboardBtn", "tap GDPRBtn",
-            "tap NoAdsBtn", "tap RestoreBtn", "send BuyPopup SetActive 1", "tap BuyBtn");
+            "tap NoAdsBtn", "tap RestoreBtn", "tap BuyBtn");
         foreach (string line in new[] { "OpenURL: market://details?id=com.company.game", "Social.ShowLeaderboardUI", "VoodooSauce.ShowGDPRSettings",
             "xxz No Ads Click", "VoodooSauce.RestorePurchases", "VoodooSauce.Purchase com.company.game.noads: not paid" })
         {
@@ -330,7 +330,7 @@ public class StartAndMenuTests : GameTest
     public void Purchase_OnlyTheNoAdsProductCompletedUnlocksPremium()
     {
         Load("game");
-        Run("wait 1", "send BuyPopup SetActive 1");
+        Run("wait 1", "tap NoAdsBtn");
         string printed = Run("send MyPurchaseDelegate OnPurchaseComplete com.company.game.other");
         Assert.DoesNotContain("EnablePremium", printed);
         Assert.True(Active("BuyPopup"));
@@ -501,8 +501,12 @@ public class PlayTests : GameTest
         Run("wait 0.4");
         long score = Score;
         Assert.Equal(3, Pieces);
+        Play(() => Nearest("Border") > 1f, false);
+        int parts = Parts;
         Run("tap FireBallBtn", "wait 1");
         Assert.Equal(0, Pieces);
+        Assert.Equal(parts, Parts);
+        Assert.False(Find("FireBallBar").activeSelf);
         Assert.Equal(score + 2 * 3, Score);
         Assert.True(Ring.position.y < -5);
         Play(() => Active("LevelClearScreen"));

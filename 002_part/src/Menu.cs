@@ -200,6 +200,7 @@ public class Menu : MonoBehaviour
     public void NoAdsBtn()
     {
         Debug.Log("xxz No Ads Click ");
+        BuyPopupObj.SetActive(true);
     }
 
     public void BuyBtnBuyPopUp()
