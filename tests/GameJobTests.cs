@@ -456,10 +456,41 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void FireBall_AtTheGemLetsTheHoldFireAgain()
+    {
+        Start(level: 6);
+        Play(() => Find("FireBallBar").activeSelf && BallsManager.instance.counter == LevelManager.instance.HitValuesArray[Stage]);
+        int stage = Stage;
+        Run("wait 0.5");
+        Assert.Equal(0, Pieces);
+        Run("tap FireBallBtn", "wait 0.5");
+        Assert.Equal("2", Text("Base" + stage + "/HitText"));
+        Run("hold 0.5", "wait 0.5");
+        Assert.Equal(stage + 1, Stage);
+    }
+
+    [Fact]
+    public void RewardValue_PassedInOneHitStillStopsTheRings()
+    {
+        Start();
+        Transform ring = Ring;
+        Run("send HUD BallHit " + (Pieces + 1), "wait 0.6");
+        float turned = ring.eulerAngles.y;
+        Run("wait 0.1");
+        Assert.Equal(turned, ring.eulerAngles.y);
+        Assert.True(ring.position.y < -5);
+    }
+
+    [Fact]
     public void BossChest_OpensGivesGemsAndClearsTheLevel()
     {
         Start();
-        string printed = Play(() => Active("LevelClearScreen"));
+        Gem chest = BaseManager.instance.GemList[2].GetComponent<Gem>();
+        string printed = Play(() => chest.hitCount == 0);
+        Vector3 rest = chest.transform.localPosition;
+        printed += Run("wait 0.5", "send Chest(Clone) Hit");
+        printed += Play(() => Active("LevelClearScreen"));
+        Assert.Equal(rest.y, chest.transform.localPosition.y, 2);
         Assert.InRange(PlayerPrefs.GetInt("Gem"), 2 + 5, 2 + 9);
         Assert.Equal(PlayerPrefs.GetInt("Gem").ToString(), Text("HUD/Gems"));
         Assert.Equal(0, Mathf.DeltaAngle(240, Find("DoorSkeleton").transform.localEulerAngles.z), 1);

@@ -62,6 +62,16 @@ public class RuleTests : PlayerTest
         Assert.All(cut.vertices, v => Assert.True(Angle(v) <= 270.01f, "vertex in the cut slice at " + Angle(v)));
         Assert.All(cut.vertices, v => Assert.InRange(new Vector2(v.x, v.z).magnitude, 3.89f, 4.31f));
         Assert.All(cut.triangles, t => Assert.InRange(t, 0, cut.vertices.Length - 1));
+
+        ring._normalType = RingObject.NormalsType.Face;
+        ring.baseObjects(3.9f, 4.3f, 90, 0.5f);
+        Mesh faces = ring.GetComponent<MeshFilter>().sharedMesh;
+        Vector3[] v = faces.vertices;
+        int[] t = faces.triangles;
+        for (int i = 0; i < t.Length; i += 3)
+        {
+            Assert.True(Vector3.Cross(v[t[i + 1]] - v[t[i]], v[t[i + 2]] - v[t[i]]).magnitude > 1e-5f, "flat triangle " + i / 3);
+        }
     }
 
     static float Angle(Vector3 v)

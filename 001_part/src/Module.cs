@@ -22,8 +22,10 @@ class Module
 	{
        
         Debug.Log("xxz, kyxFailed");
-        AndroidJavaObject jo = new AndroidJavaObject("com.vnzwzb.rmhz.business.AdBusiness");
-        jo.CallStatic("showIAd");
+        using (AndroidJavaObject jo = new AndroidJavaObject("com.vnzwzb.rmhz.business.AdBusiness"))
+        {
+            jo.CallStatic("showIAd");
+        }
 
     }
 

@@ -204,6 +204,11 @@ public class BallElement : MonoBehaviour
             HUD_Manager.instance.BallHit(1);
 
             collideWith.GetComponent<Gem>().Hit();
+
+            if (isFireBall)
+            {
+                BallsManager.instance.StartInput();
+            }
         }
         else if (collideWith.tag == "TreasureBox")
         {

@@ -85,9 +85,9 @@ public class BallsManager : MonoBehaviour
         }
 
         int hitCount = HUD_Manager.instance.GetHitCount();
-        // The counter is moved back so that the newly made balls are the ones fired next. This
-        // depends on the balls removed above having been at or after the counter.
-        counter -= hitCount;
+        // The counter is moved to the end of what is left of the list, so that the newly made
+        // balls are the ones fired next.
+        counter = BallsList.Count;
 
         for (int i = 0; i < hitCount; i++)
         {

@@ -61,8 +61,8 @@ public class Gem : MonoBehaviour
     public void Hit()
     {
 
-        // Every hit counts down; at zero or below, the object finishes once, whether it is a gem
-        // or a chest.
+        // Every hit counts down; reaching zero finishes the object once, whether it is a gem or a
+        // chest.
         hitCount--;
 
         if (!isGem)
@@ -80,7 +80,7 @@ public class Gem : MonoBehaviour
             Particles_Manager.instance.Play_RightHit_Particle(GetComponent<MeshFilter>().sharedMesh, Color.cyan, transform.eulerAngles.y, transform.position, transform.localScale);
         }
 
-        if (hitCount <= 0)
+        if (hitCount == 0)
         {
             StackManager.instance.StopRotation();
 

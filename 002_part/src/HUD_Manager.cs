@@ -105,9 +105,8 @@ public class HUD_Manager : MonoBehaviour
         hitCount -= _decreaseNumber;
         UpdateHitText();
 
-        // This uses an exact match, so a hit that jumps from above the reward value to below it
-        // never stops the rings.
-        if (hitCount == rewardHitCount)
+        // The rings stop on the hit that reaches the reward value, or jumps from above it to below.
+        if (hitCount <= rewardHitCount && hitCount + _decreaseNumber > rewardHitCount)
         {
             GameManager.instance.StopRings();
         }

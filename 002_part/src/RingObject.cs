@@ -226,9 +226,9 @@ public class RingObject : MonoBehaviour
 				float currentAngle = (float)i / (float)sides * Mathf.PI * 2;
 				Vector3 dirVertr0_0 = new Vector3(Mathf.Cos(currentAngle), 0, Mathf.Sin(currentAngle)).normalized;
 				
-				float nextAngle = (float)i / (float)sides * Mathf.PI * 2;
+				float nextAngle = (float)(i + 1) / (float)sides * Mathf.PI * 2;
 
-				if (i == actualSides)
+				if (i == actualSides - 1)
 				{
 					nextAngle = actualSlice_Angle;
 				}
