@@ -72,7 +72,6 @@ public class BallsManager : MonoBehaviour
 
     public void GenerateBalls_Continue()
     {
-        counter = BallsList.Count;
         // Destroying a child inside this loop does not shift the indices, because Destroy is
         // deferred to the end of the frame.
         for (int i = 0; i < transform.childCount; i++)
