@@ -89,7 +89,7 @@ public class BallElement : MonoBehaviour
             // destroyed transform.
             transform.DOKill();
 
-            Destroy(transform.gameObject);
+            Destroy(gameObject);
 
             if (!isFireBall)
             {
@@ -196,7 +196,7 @@ public class BallElement : MonoBehaviour
 
             transform.DOKill();
 
-            Destroy(transform.gameObject);
+            Destroy(gameObject);
 
             CustomHaptic.instance.Trigger_Light();
             AudioManager.instance.PlayFireSound(perfectCounter);
@@ -226,7 +226,7 @@ public class BallElement : MonoBehaviour
 
             transform.DOKill();
 
-            Destroy(transform.gameObject);
+            Destroy(gameObject);
 
             CustomHaptic.instance.Trigger_Light();
             AudioManager.instance.PlayFireSound(perfectCounter);

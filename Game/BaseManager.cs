@@ -113,7 +113,7 @@ public class BaseManager : MonoBehaviour
         }
 
         _gemBox.transform.parent = transform;
-        _gemBox.transform.position = BaseArray[_index].StackPos.position + new Vector3(0, 0, 0);
+        _gemBox.transform.position = BaseArray[_index].StackPos.position;
 
         // The reward hits are indexed by base, which matches the pattern index because GemList is
         // filled in base order.
@@ -128,7 +128,7 @@ public class BaseManager : MonoBehaviour
         {
             if (GemList[i])
             {
-                Destroy(GemList[i].gameObject);
+                Destroy(GemList[i]);
             }
         }
 

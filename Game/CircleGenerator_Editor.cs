@@ -42,7 +42,7 @@ public class CircleGenerator_Editor : MonoBehaviour {
 			RingList.Add(_tempData);
 
 
-			GameObject _ring = Instantiate(RingPrefab) as GameObject;
+			GameObject _ring = Instantiate(RingPrefab);
 			_ring.transform.parent = RingParent;
 			// The ring's name must be its index. Part elements parse their grandparent's name as
 			// the ring number.
@@ -118,7 +118,7 @@ public class CircleGenerator_Editor : MonoBehaviour {
 			
 			// This adds the preset's own array, so later toggles write straight into that preset.
 			RingList.Add(_tempPattern.RingList[i].partArray);
-			GameObject _ring = Instantiate(RingPrefab) as GameObject;
+			GameObject _ring = Instantiate(RingPrefab);
 			_ring.transform.parent = RingParent;
 			_ring.name = i.ToString();
 			_ring.transform.localPosition = Vector3.zero;

@@ -53,7 +53,7 @@ public class CircleRotatetor_Editor : MonoBehaviour
 		
 		for (int i = 0; i < presetPattern.RingList.Count; i++) 
 		{
-			GameObject _ring = Instantiate(RingPrefab) as GameObject;
+			GameObject _ring = Instantiate(RingPrefab);
 			_ring.transform.parent = RingParent;
 			_ring.name = i.ToString();
 			_ring.transform.localPosition = Vector3.zero;
@@ -68,7 +68,7 @@ public class CircleRotatetor_Editor : MonoBehaviour
 		InputList = new List<RotateInputData>();
 		for (int i = 0; i < presetPattern.RingList.Count ; i++) 
 		{
-			GameObject _RotateInput = Instantiate(RotateInputPrefab) as GameObject;
+			GameObject _RotateInput = Instantiate(RotateInputPrefab);
 			_RotateInput.transform.parent = RotateInputParent;
 			_RotateInput.transform.localScale = Vector3.one;
 			// Inputs are spaced 90 apart: ring 0 at -90, ring 1 at 0, ring 2 at 90.

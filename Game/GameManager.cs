@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour
 
         // Height over width: a 1080x2340 portrait screen gives about 2.17, which is above 1.9 and
         // widens the field of view.
-        float aspect = (float)Screen.height / (float)Screen.width;
+        float aspect = (float)Screen.height / Screen.width;
 
 
         if (aspect > 1.9f)

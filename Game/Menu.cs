@@ -120,7 +120,7 @@ public class Menu : MonoBehaviour
         SettingsPanel.SetActive(false);
         for (int i = 0; i < SettingsPanel.transform.childCount; i++)
         {
-            SettingsPanel.transform.GetChild(i).transform.localScale = Vector3.zero;
+            SettingsPanel.transform.GetChild(i).localScale = Vector3.zero;
         }
     }
 

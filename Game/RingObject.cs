@@ -223,10 +223,10 @@ public class RingObject : MonoBehaviour
 			for (int i = 0; i < actualSides; i++)
 			{
 				//We get Angle, Radians and direction of the current Segment.
-				float currentAngle = (float)i / (float)sides * Mathf.PI * 2;
+				float currentAngle = (float)i / sides * Mathf.PI * 2;
 				Vector3 dirVertr0_0 = new Vector3(Mathf.Cos(currentAngle), 0, Mathf.Sin(currentAngle)).normalized;
 				
-				float nextAngle = (float)(i + 1) / (float)sides * Mathf.PI * 2;
+				float nextAngle = (float)(i + 1) / sides * Mathf.PI * 2;
 
 				if (i == actualSides - 1)
 				{
@@ -261,8 +261,8 @@ public class RingObject : MonoBehaviour
 					normales[currentVert] = smoothShading;
 					normales[currentVert + 1] = smoothShading;
 					
-					uvs[currentVert] = new Vector2 ((float)i / (float)sides, 			(float)j / (float)heightSegments);
-					uvs[currentVert + 1] = new Vector2 ((float)(i + 1) / (float)sides, 	(float)j / (float)heightSegments);
+					uvs[currentVert] = new Vector2 ((float)i / sides, 			(float)j / heightSegments);
+					uvs[currentVert + 1] = new Vector2 ((float)(i + 1) / sides, 	(float)j / heightSegments);
 					
 					//Inner First Triangle
 					vertices[currentVert + triCount] = 		pivotOffset + dirVertr0_0 * radius0 + new Vector3(0, h, 0) + pivots;
@@ -271,8 +271,8 @@ public class RingObject : MonoBehaviour
 					normales[currentVert + triCount] = -smoothShading;
 					normales[currentVert + triCount + 1] = -smoothShading;
 					
-					uvs[currentVert + triCount] = new Vector2 ((float)i / (float)sides, 		(float)j / (float)heightSegments);
-					uvs[currentVert + triCount + 1] = new Vector2 ((float)(i + 1) / (float)sides, (float)j / (float)heightSegments);
+					uvs[currentVert + triCount] = new Vector2 ((float)i / sides, 		(float)j / heightSegments);
+					uvs[currentVert + triCount + 1] = new Vector2 ((float)(i + 1) / sides, (float)j / heightSegments);
 					
 					currentVert += 2;
 					
@@ -318,7 +318,7 @@ public class RingObject : MonoBehaviour
 			for (int i = 0; i <= actualSides; i++)
 			{
 				// Columns are spread evenly over the kept angle.
-				float currentAngle = (float)i * actualSlice_Angle / actualSides;
+				float currentAngle = i * actualSlice_Angle / actualSides;
 
 				if (i == actualSides)
 				{
@@ -337,14 +337,14 @@ public class RingObject : MonoBehaviour
 					normales[currentVert] = dirVertr0_0;
 					// The outer wall uses v 0 to 0.333 and the inner wall, mirrored, 0.667 to 1.
 					// The middle band is left for the top cap under radial mapping.
-					uvs[currentVert] = new Vector2((float)i/(float)sides * 1f,  
-															(float)j/(float)heightSegments * 1f * 0.333f);
+					uvs[currentVert] = new Vector2((float)i / sides,  
+															(float)j / heightSegments * 0.333f);
 					
 					//Inner Vertex
 					vertices[currentVert + triCount] = 	pivotOffset + dirVertr0_0 * radius0 + new Vector3(0, h, 0) + pivots;
 					normales[currentVert + triCount] = -dirVertr0_0;
-					uvs[currentVert + triCount] = new Vector2((float)i/(float)sides * 1f, 
-															1f - (float)j/(float)heightSegments * 1f * 0.333f);
+					uvs[currentVert + triCount] = new Vector2((float)i / sides, 
+															1f - (float)j / heightSegments * 0.333f);
 					currentVert++;
 					
 					h += heightSegmentHeight;
@@ -402,7 +402,7 @@ public class RingObject : MonoBehaviour
 		for (int s = 0; s <= actualSides; s++)
 		{
 
-			float sliceAngle = (float)s * actualSlice_Angle / actualSides;
+			float sliceAngle = s * actualSlice_Angle / actualSides;
 				
 			if (s == actualSides)
 			{
@@ -427,12 +427,12 @@ public class RingObject : MonoBehaviour
 				
 			Vector2 uvMapOffset = new Vector2 (0.5f, 0.5f);
 				
-			float u = (float)s / (float)sides;
+			float u = (float)s / sides;
 
 			if (radialMapping == true)
 			{
-				uvs[currentSliceStartVert] = new Vector2(u * 1, 0.666f);
-				uvs[currentSliceStartVert + 1] = new Vector2(u * 1, 0.333f);
+				uvs[currentSliceStartVert] = new Vector2(u, 0.666f);
+				uvs[currentSliceStartVert + 1] = new Vector2(u, 0.333f);
 			}
 			else
 			{

@@ -150,7 +150,7 @@ public class RingsManager : MonoBehaviour {
                             collider.transform.localPosition = Vector3.zero;
 
                             // Centred in the 0.4-wide band of the ring at height 0.25.
-                            collider.transform.GetChild(0).transform.localPosition = new Vector3(_innerRadius + .2f, .25f, 0);
+                            collider.transform.GetChild(0).localPosition = new Vector3(_innerRadius + .2f, .25f, 0);
                             collider.transform.localEulerAngles = new Vector3(0, -m * 10 - 5, 0);
 
                             // nearmiss part
@@ -160,7 +160,7 @@ public class RingsManager : MonoBehaviour {
                                 collider.transform.GetChild(0).tag = "NearMissPart";
                                 // The near-miss triggers sit 0.3 inside the inner radius. The tag
                                 // must be defined in the project or the assignment fails.
-                                collider.transform.GetChild(0).transform.localPosition = new Vector3(_innerRadius - .3f, .25f, 0);
+                                collider.transform.GetChild(0).localPosition = new Vector3(_innerRadius - .3f, .25f, 0);
                             }
                         }
                     }
@@ -172,7 +172,7 @@ public class RingsManager : MonoBehaviour {
                             collider.transform.parent = partScript.transform;
                             collider.transform.localPosition = Vector3.zero;
 
-                            collider.transform.GetChild(0).transform.localPosition = new Vector3(_innerRadius + .2f, .25f, 0);
+                            collider.transform.GetChild(0).localPosition = new Vector3(_innerRadius + .2f, .25f, 0);
                             collider.transform.localEulerAngles = new Vector3(0, -m * 10 - 5, 0);
                         }
                     }

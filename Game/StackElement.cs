@@ -16,7 +16,7 @@ public class StackElement : MonoBehaviour {
     {
         // Shared material, so changing it affects every renderer that uses it.
         MyMaterial = _sharedMat;
-        CurrentActiveChild = ChildsArray[_index].gameObject;
+        CurrentActiveChild = ChildsArray[_index];
         CurrentActiveChild.SetActive(true);
         CurrentActiveChild.GetComponent<MeshRenderer>().sharedMaterial = MyMaterial;
         // The colour is copied now and does not follow later material changes.
@@ -28,7 +28,7 @@ public class StackElement : MonoBehaviour {
         {
             if (i != _index)
             {
-                Destroy(ChildsArray[i].gameObject);
+                Destroy(ChildsArray[i]);
             }
         }
     }

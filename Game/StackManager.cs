@@ -119,8 +119,8 @@ public class StackManager : MonoBehaviour
 		StackMaterials=new Material[colorCount];
 		for(int i=0; i<colorCount; i++)
 		{
-			StackMaterials[i]=new Material(SourceMat) as Material;
-			StackMaterials[i].color=(Color)ColorManager.instance.CurrentColorObj.StackArray[i];
+			StackMaterials[i]=new Material(SourceMat);
+			StackMaterials[i].color=ColorManager.instance.CurrentColorObj.StackArray[i];
 		}
 		this.transform.localEulerAngles=Vector3.zero;
 
@@ -137,7 +137,7 @@ public class StackManager : MonoBehaviour
 		// repeat along the tower.
 		for(int i=0; i<_number; i++)
 		{
-			GameObject tempObj=Instantiate(StackPrefab) as GameObject;
+			GameObject tempObj=Instantiate(StackPrefab);
 			tempObj.transform.parent=this.transform;
 
 			//add to list
@@ -240,7 +240,7 @@ public class StackManager : MonoBehaviour
 			return;
 		}
 
-		GameObject tempObj=stackList[0].gameObject;
+		GameObject tempObj=stackList[0];
 		stackList.Remove(tempObj);
 		StackElement previousStackElement=tempObj.GetComponent<StackElement>();
 		//remove split particles
@@ -270,7 +270,7 @@ public class StackManager : MonoBehaviour
 	{
 		for(int i=0; i<_destroyNumber; i++)
 		{
-			GameObject tempObj=stackList[0].gameObject;
+			GameObject tempObj=stackList[0];
 			stackList.Remove(tempObj);
 			StackElement tempStackElement=tempObj.GetComponent<StackElement>();
 			//remove split particles
