@@ -9,7 +9,7 @@ public class BallElement : MonoBehaviour
 {
     SphereCollider circleCol;
     TrailRenderer trailRenderer;
-    Rigidbody rigidBody2D;
+    Rigidbody rigidBody;
 
     public bool isFireBall;
     public int perfectCounter;
@@ -32,7 +32,7 @@ public class BallElement : MonoBehaviour
     {
         circleCol = GetComponent<SphereCollider>();
         trailRenderer = GetComponent<TrailRenderer>();
-        rigidBody2D = GetComponent<Rigidbody>();
+        rigidBody = GetComponent<Rigidbody>();
     }
 
     public void Fire(int _perfectCouner)

@@ -97,10 +97,10 @@ public class GameManager : MonoBehaviour
     {
         // This samples a single frame: a 20 ms frame gives 50, which is under 55 and lowers
         // quality for good.
-        float deltaTime = 1 / Time.deltaTime;
-        if (deltaTime < 55)
+        float frameRate = 1 / Time.deltaTime;
+        if (frameRate < 55)
         {
-            print("Decreasing Quality " + deltaTime);
+            print("Decreasing Quality " + frameRate);
             QualitySettings.SetQualityLevel(1, true);
             PlayerPrefs.SetInt("QualityControl", 1);
 
@@ -166,9 +166,9 @@ public class GameManager : MonoBehaviour
         // height is fixed at -1.75.
         BallsManager.instance.transform.position = TankAnimation.instance.transform.position - TankAnimation.instance.transform.forward.normalized;
 
-        Vector3 dumbpos = BallsManager.instance.transform.position;
-        dumbpos.y = -1.75f;
-        BallsManager.instance.transform.position = dumbpos;
+        Vector3 ballsPos = BallsManager.instance.transform.position;
+        ballsPos.y = -1.75f;
+        BallsManager.instance.transform.position = ballsPos;
         BaseManager.instance.SetStaticCollider();
 
 

@@ -52,12 +52,12 @@ public class Menu : MonoBehaviour
             // if the trigger has no entries.
             PlayBtnObj.GetComponent<EventTrigger>().triggers.RemoveAt(0);
 
-            EventTrigger.Entry entry1 = new EventTrigger.Entry();
-            entry1.eventID = EventTriggerType.PointerClick;
+            EventTrigger.Entry entry = new EventTrigger.Entry();
+            entry.eventID = EventTriggerType.PointerClick;
             // Calls through the static instance, so the click reaches the first Menu even if this
             // one differs.
-            entry1.callback.AddListener((eventData) => { instance.PlayBtn(); });
-            PlayBtnObj.GetComponent<EventTrigger>().triggers.Add(entry1);
+            entry.callback.AddListener((eventData) => { instance.PlayBtn(); });
+            PlayBtnObj.GetComponent<EventTrigger>().triggers.Add(entry);
         }
         EnableObj(true);
     }

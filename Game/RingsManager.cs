@@ -58,9 +58,9 @@ public class RingsManager : MonoBehaviour {
             return;
         }
 
-        PresetPattern _patter = LevelManager.instance.SelectedPatterns[LevelManager.instance.currentPatternNo];
+        PresetPattern _pattern = LevelManager.instance.SelectedPatterns[LevelManager.instance.currentPatternNo];
 
-        for (int i = 0; i < _patter.RingList.Count; i++)
+        for (int i = 0; i < _pattern.RingList.Count; i++)
         {
             // Main ring object
             GameObject ringObject = Instantiate(BorderPartPrefab);
@@ -68,7 +68,7 @@ public class RingsManager : MonoBehaviour {
             // Rings are spaced 0.6 apart and 0.4 wide, e.g. ring 2 spans 5.1 to 5.5. Height 0
             // makes the base ring flat.
             ringObject.transform.localPosition = new Vector3(0, -.1f, 0);
-            ringObject.name = _patter.name;
+            ringObject.name = _pattern.name;
 
             // Scripts
             RingObject ringScript = ringObject.GetComponent<RingObject>();
@@ -76,17 +76,17 @@ public class RingsManager : MonoBehaviour {
             ringObject.GetComponent<MeshRenderer>().material = RingParentMat;
 
             //set gaps
-            for (int gapCount = 0; gapCount < _patter.RingList[i].partArray.Length; gapCount++)
+            for (int gapCount = 0; gapCount < _pattern.RingList[i].partArray.Length; gapCount++)
             {
                 int sizeCount = 0;
                 // The array holds 36 cells of 10 degrees each. A run of adjacent 1s becomes a
                 // single part.
-                if (_patter.RingList[i].partArray[gapCount] == 1)
+                if (_pattern.RingList[i].partArray[gapCount] == 1)
                 {
                     // Cells are zeroed as they are consumed, so a run is built only once. This
                     // writes to the pattern's own array, so a later pass over the same pattern
                     // finds no parts.
-                    _patter.RingList[i].partArray[gapCount] = 0;
+                    _pattern.RingList[i].partArray[gapCount] = 0;
                     sizeCount++;
                     // Neighbours wrap around, so cell 0 and cell 35 are adjacent.
                     int n1 = gapCount - 1;
@@ -96,9 +96,9 @@ public class RingsManager : MonoBehaviour {
                     if (n2 > 35)
                         n2 = 0;
 
-                    while(_patter.RingList[i].partArray[n1] == 1)
+                    while(_pattern.RingList[i].partArray[n1] == 1)
                     {
-                        _patter.RingList[i].partArray[n1] = 0;
+                        _pattern.RingList[i].partArray[n1] = 0;
                         sizeCount++;
                         n1--;
                         if(n1 < 0)
@@ -111,9 +111,9 @@ public class RingsManager : MonoBehaviour {
                             break;
                         }
                     }
-                    while (_patter.RingList[i].partArray[n2] == 1)
+                    while (_pattern.RingList[i].partArray[n2] == 1)
                     {
-                        _patter.RingList[i].partArray[n2] = 0;
+                        _pattern.RingList[i].partArray[n2] = 0;
                         sizeCount++;
                         n2++;
                         if (n2 > 35)
@@ -188,7 +188,7 @@ public class RingsManager : MonoBehaviour {
             ringObject.AddComponent<RingElement>();
             // RingElement is added at runtime, so rings built here always have it.
             ringObject.GetComponent<RingElement>().GoUp();
-            ringObject.GetComponent<RingElement>().StartRotatation(_patter.RingList[i].rotationType, _patter.RingList[i].rotationDuration);
+            ringObject.GetComponent<RingElement>().StartRotatation(_pattern.RingList[i].rotationType, _pattern.RingList[i].rotationDuration);
         }
 
     }

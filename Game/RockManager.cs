@@ -43,11 +43,11 @@ public class RockManager : MonoBehaviour {
             if(i == chosenRock)
             {
                 EnvironmentRockArray[i].forward = BaseManager.instance.BaseArray[LevelManager.instance.subLevelCount - 1].transform.forward;
-                Vector3 _v = EnvironmentRockArray[i].position;
+                Vector3 _oldPos = EnvironmentRockArray[i].position;
                 // Placed 20 units behind the last base along its forward.
                 EnvironmentRockArray[i].position = BaseManager.instance.BaseArray[LevelManager.instance.subLevelCount - 1].transform.position - EnvironmentRockArray[i].forward * 20f;
                 // Only x and z are taken from the base. The rock keeps its own height.
-                EnvironmentRockArray[i].position = new Vector3(EnvironmentRockArray[i].position.x, _v.y, EnvironmentRockArray[i].position.z);
+                EnvironmentRockArray[i].position = new Vector3(EnvironmentRockArray[i].position.x, _oldPos.y, EnvironmentRockArray[i].position.z);
                 EnvironmentRockArray[i].gameObject.SetActive(true);
             }
             else

@@ -80,12 +80,12 @@ public class RotateRing_Editor : MonoBehaviour
 
         // This runs after the tier pick, so the level wins. Level 1 or below always gets pattern
         // 0, and level 2 gets 0, 1 or 2.
-        int tutorial  = PlayerPrefs.GetInt("CurrentLevel",1);
-        if (tutorial <=1)
+        int level  = PlayerPrefs.GetInt("CurrentLevel",1);
+        if (level <=1)
         {
             type = 0;
         }
-        else if (tutorial < 3)
+        else if (level < 3)
         {
             type = Random.Range(0, 3);
         }
