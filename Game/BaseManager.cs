@@ -89,9 +89,8 @@ public class BaseManager : MonoBehaviour
         }
     }
 
-    Vector3 RandomCircle(Vector3 center, float radius, float _ang)
+    Vector3 RandomCircle(Vector3 center, float radius, float ang)
     {
-        float ang = _ang;
         Vector3 pos;
         pos.x = center.x + radius * Mathf.Sin(ang * Mathf.Deg2Rad);
         pos.y = center.y;

@@ -74,6 +74,6 @@ public partial class CountinueScreen : MonoBehaviour
         PlayerPrefs.SetInt("CurrentLevel", PlayerPrefs.GetInt("CurrentLevel", 1) + 1);
 		CloseBtn ();
 
-		LevelFailScreen.instance.ReplayBtn ();;
+		LevelFailScreen.instance.ReplayBtn ();
 	}
 }

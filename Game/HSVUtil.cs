@@ -42,8 +42,7 @@ public static class HSVUtil
 				h += 360;
 		}
 		// Pure red (255,0,0): s=1, h=0 becomes 360, so H=0 and V=1.
-		HsvColor hsvcolor = new HsvColor(){ H=360-h,S=s,  V = v / 255 };
-		return hsvcolor;
+		return new HsvColor(){ H=360-h,S=s,  V = v / 255 };
 	}
 
 	/// <summary>

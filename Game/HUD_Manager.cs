@@ -96,7 +96,7 @@ public class HUD_Manager : MonoBehaviour
         // back to the reward amount.
         hitCount += rewardHitCount;
 
-        LevelNumberText.text = "LEVEL" + " " + PlayerPrefs.GetInt("CurrentLevel", 1).ToString();
+        LevelNumberText.text = "LEVEL " + PlayerPrefs.GetInt("CurrentLevel", 1).ToString();
 
     }
 
