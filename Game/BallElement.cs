@@ -180,37 +180,7 @@ public class BallElement : MonoBehaviour
                 HUD_Manager.instance.GenerateNearMissObj(collideWith.transform.position, PlayerPrefs.GetInt("CurrentLevel", 1) * 10);
             }
         }
-        else if (collideWith.tag == "Gem")
-        {
-            if (circleCol == null)
-            {
-                GetCircleCol();
-            }
-
-            circleCol.enabled = false;
-
-            if (!canAcceptCall)
-                return;
-
-            canAcceptCall = false;
-
-            transform.DOKill();
-
-            Destroy(gameObject);
-
-            CustomHaptic.instance.Trigger_Light();
-            AudioManager.instance.PlayFireSound(perfectCounter);
-
-            HUD_Manager.instance.BallHit(1);
-
-            collideWith.GetComponent<Gem>().Hit();
-
-            if (isFireBall)
-            {
-                BallsManager.instance.StartInput();
-            }
-        }
-        else if (collideWith.tag == "TreasureBox")
+        else if (collideWith.tag == "Gem" || collideWith.tag == "TreasureBox")
         {
             if (circleCol == null)
             {
